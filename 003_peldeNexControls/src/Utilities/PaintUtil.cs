@@ -1,0 +1,175 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+
+namespace peldeNex.Controls.Utilities
+{
+    /// <summary>
+    /// PaintUtil 的摘要说明
+    /// </summary>
+    public static class PaintUtil
+    {
+        /// <summary>
+        /// 绘制字符串
+        /// </summary>
+        /// <param name="str">字符串</param>
+        /// <param name="fontFamily">字体</param>
+        /// <param name="fontSize">字号</param>
+        /// <param name="originPoint">旋转轴心</param>
+        /// <param name="angle">旋转角度</param>
+        /// <param name="color1">主颜色</param>
+        /// <param name="color2">辅颜色</param>
+        /// <param name="rotate">是否旋转</param>
+        /// <param name="useShade">是否有渐变</param>
+        /// <param name="g">画布</param>
+        public static void PaintString(string str, string fontFamily, float fontSize, PointF originPoint, float angle, Color color1, Color color2, bool rotate, bool useShade, Graphics g)
+        {
+
+            #region 测试
+            // Every parameter is copied to a local first. _fontFamily falls back to this face only
+            // when fontFamily is null; the fixed _originPoint is always replaced by originPoint
+            // below.
+            string _fontFamily = "宋体";
+            float _fontSize = fontSize;
+            PointF _originPoint = new PointF(19F, 60F);
+            Color _color1 = color1;
+            Brush _brush = null;
+            #endregion
+
+            if (fontFamily != null) _fontFamily = fontFamily;
+
+            _originPoint = originPoint;
+            
+
+            // The font is sized in the Font default unit, so fontSize 9 gives 9-point text
+            // whatever the Graphics page unit is.
+            Font _font = new Font(_fontFamily, _fontSize);
+            SizeF _size = g.MeasureString(str, _font);
+            // The text box is centred on the origin point. For a 40x14 measured box around
+            // (19,60), the text is drawn at (-1,53).
+            float _x = _originPoint.X - _size.Width / 2;
+            float _y = _originPoint.Y - _size.Height / 2;
+
+            // The gradient rectangle is 0.._x wide and 10 high, so the vertical blend repeats
+            // every 10 pixels. It does not follow the text box. An _x of zero or less (text
+            // centred at or left of its own half-width) gives a degenerate rectangle, which GDI+
+            // rejects.
+            if (useShade)
+                _brush = new LinearGradientBrush(new RectangleF(0, 0, _x, 10), _color1, color2, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+            else
+                _brush = new SolidBrush(color1);
+            if (rotate)
+            {
+                // RotateAt turns the drawing around _originPoint rather than the canvas origin. A
+                // positive angle is clockwise in screen coordinates.
+                Matrix _myMatrix = new Matrix();
+                _myMatrix.RotateAt(angle, _originPoint, MatrixOrder.Append);
+                // Setting Transform replaces any transform the caller had already set on g; it is
+                // not combined with it.
+                g.Transform = _myMatrix;
+                g.DrawString(str, _font, _brush, _x, _y);
+                // The transform is set back to identity, not to the transform the caller had
+                // before this call.
+                _myMatrix = new Matrix();
+                g.Transform = _myMatrix;//还原状态
+            }
+            else
+                g.DrawString(str, _font, _brush, _x, _y);
+        }
+        /// <summary>
+        /// 绘制字符串
+        /// </summary>
+        /// <param name="str">字符串</param>
+        /// <param name="g">画布</param>
+        public static void PaintString(string str, Graphics g)
+        {
+            // This overload draws plain black 9pt text centred on (1,1), so most of it lands left
+            // of and above the canvas origin.
+            PaintString(str, null, 9F, new PointF(1, 1), 0F, Color.Black, Color.White, false, false, g);
+        }
+
+
+        /// <summary>
+        /// 绘制有渐变色和倾斜的字符串
+        /// </summary>
+        /// <param name="str">字符串</param>
+        /// <param name="originPoint">旋转轴心</param>
+        /// <param name="angle">旋转角度</param>
+        /// <param name="color1">主颜色</param>
+        /// <param name="color2">辅颜色</param>
+        /// <param name="g">画布</param>
+        public static void PaintString(string str,PointF originPoint,float angle,Color color1,Color color2, Graphics g)
+        {
+            PaintString(str, null, 9F, originPoint, angle, color1, color2, true, true, g);
+        }
+
+        /// <summary>
+        /// 绘制有倾斜的字符串
+        /// </summary>
+        /// <param name="str">字符串</param>
+        /// <param name="originPoint">旋转轴心</param>
+        /// <param name="angle">旋转角度</param>
+        /// <param name="color">颜色</param>
+        /// <param name="g">画布</param>
+        public static void PaintString(string str, PointF originPoint, float angle, Color color, Graphics g)
+        {
+            // Color.White is passed only to fill the parameter; with useShade false, color2 is
+            // never read.
+            PaintString(str, null, 9F, originPoint, angle, color, Color.White, true, false, g);
+        }
+
+        /// <summary>
+        /// 绘制阴影框
+        /// </summary>
+        /// <param name="location">左上角点</param>
+        /// <param name="size">大小</param>
+        /// <param name="color1">起始色</param>
+        /// <param name="color2">终止色</param>
+        /// <param name="mode">渐变模式</param>
+        /// <param name="g">画布</param>
+        public static void PaintShade(Point location, Size size, Color color1, Color color2, LinearGradientMode mode, Graphics g)
+        {
+            PaintShade(location, size, color1, color2, Color.White, mode, false, g);
+        }
+
+
+        /// <summary>
+        /// 绘制阴影框
+        /// </summary>
+        /// <param name="location">左上角点</param>
+        /// <param name="size">大小</param>
+        /// <param name="color1">起始色</param>
+        /// <param name="color2">终止色</param>
+        /// <param name="frameColor">边框颜色</param>
+        /// <param name="mode">渐变模式</param>
+        /// <param name="drawFrame">是否有边框</param>
+        /// <param name="g">画布</param>
+        public static void PaintShade(Point location, Size size, Color color1, Color color2, Color frameColor, LinearGradientMode mode, bool drawFrame, Graphics g)
+        {
+            // The gradient runs color1 to color2 across this rectangle in the given mode. A zero
+            // width or height makes the brush constructor throw.
+            Rectangle _rect = new Rectangle(location,size);
+            LinearGradientBrush _brush = new LinearGradientBrush(_rect, color1, color2, mode);
+            g.FillRectangle(_brush,_rect);
+            if (drawFrame)
+            {
+                // The frame is shifted up and left by one pixel. Its right and bottom edges land
+                // at X+Width-1 and Y+Height-1, inside the filled area.
+                location = new Point(location.X-1,location.Y-1);
+                Point _startPointX1r1c1 = new Point(location.X, location.Y);
+                Point _endPointX1r1c1 = new Point(_rect.Width + location.X, location.Y);
+                Point _startPointX1r1c2 = new Point(location.X, location.Y);
+                Point _endPointX1r1c2 = new Point(location.X, _rect.Height + location.Y);
+                Point _startPointX1r2c2 = new Point(_rect.Width + location.X, location.Y);
+                Point _endPointX1r2c2 = new Point(_rect.Width + location.X, _rect.Height + location.Y);
+                Point _startPointX1r2c1 = new Point(location.X, _rect.Height + location.Y);
+                Point _endPointX1r2c1 = new Point(_rect.Width + location.X, _rect.Height + location.Y);
+
+                // Each edge gets its own new Pen in frameColor.
+                g.DrawLine(new Pen(frameColor), _startPointX1r1c1, _endPointX1r1c1);
+                g.DrawLine(new Pen(frameColor), _startPointX1r1c2, _endPointX1r1c2);
+                g.DrawLine(new Pen(frameColor), _startPointX1r2c2, _endPointX1r2c2);
+                g.DrawLine(new Pen(frameColor), _startPointX1r2c1, _endPointX1r2c1);
+            }
+        }
+    }
+}
