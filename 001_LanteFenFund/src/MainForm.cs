@@ -8,6 +8,7 @@ using System.Threading;
 using System.Configuration;
 using System.IO;
 using System.Runtime.InteropServices;
+using peldeNex.Controls.Wizard;
 
 namespace LanteFen.Fund
 {

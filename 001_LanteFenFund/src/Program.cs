@@ -168,3 +168,22 @@ namespace LanteFen.Fund
         public static bool IsRunning = false;
     }
 }
+
+namespace LanteFen.Fund
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e)
+            {
+                AppUtil.SaveErrorLog(e.Exception);
+            };
+            ApplicationContext.UserID = Properties.Settings.Default.UserID;
+            Application.Run(new MainForm());
+        }
+    }
+}

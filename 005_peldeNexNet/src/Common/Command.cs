@@ -2,10 +2,10 @@ namespace peldeNex.Net.Common
 {
     public static class Command
     {
-        public static string Login = "Login";
-        public static string Extension = "Extension";
-        public static string SendMsg = "SendMsg";
-        public static string Disconnect = "Disconnect";
-        public static string Exit = "Exit";
+        public const string Login = "Login";
+        public const string Extension = "Extension";
+        public const string SendMsg = "SendMsg";
+        public const string Disconnect = "Disconnect";
+        public const string Exit = "Exit";
     }
 }
