@@ -517,7 +517,7 @@ namespace peldeNex.Data {
                 if (insertValues[index] != null)
                     _currentHandleString += _prefix + (parameterIndex + index);
                 else
-                    _currentHandleString += DBNull.Value;
+                    _currentHandleString += "NULL";
                 if (index != insertValues.Length - 1)
                     _currentHandleString += ",";
                 command.Parameters.Add(GetParameter((parameterIndex + index).ToString(), insertValues[index]));

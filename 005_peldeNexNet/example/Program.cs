@@ -60,6 +60,8 @@ class Program
         client.OnExtensionResolve += e => Console.WriteLine(name + ": extension " + e.ExtensionMessage);
         client.SetServerAddress("127.0.0.1", 18318);
         client.StartListen();
+        // Each client picks its port from a Random seeded with the millisecond.
+        Thread.Sleep(100);
         return client;
     }
 }
