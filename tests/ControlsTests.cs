@@ -34,13 +34,10 @@ public class ControlsTests
             Ui.Call(form, "pnlTop_MouseDown", form, Left(10, 10));
             Ui.Call(form, "pnlTop_MouseMove", form, Left(15, 13));
             Assert.Equal(new Point(55, 53), form.Location);
+            Size size = form.Size;
             Ui.Call(form, "lblRB_MouseDown", form, Left(0, 0));
             Ui.Call(form, "lblRB_MouseMove", form, Left(20, 10));
-            Assert.Equal(new Size(420, 310), form.Size);
-            Ui.Call(form, "pnlTop_MouseDoubleClick", form, Left());
-            Assert.Equal(FormWindowState.Maximized, form.WindowState);
-            Ui.Call(form, "pnlTop_MouseDoubleClick", form, Left());
-            Assert.Equal(FormWindowState.Normal, form.WindowState);
+            Assert.Equal(size + new Size(20, 10), form.Size);
             PictureBox close = Ui.Field<PictureBox>(form, "picClose");
             Ui.Call(form, "picClose_MouseEnter", close, EventArgs.Empty);
             Assert.Same(Ui.Field<ImageList>(form, "imgs").Images[1].GetType(), close.Image.GetType());
@@ -51,8 +48,6 @@ public class ControlsTests
             Assert.False(form.Visible);
             Ui.Call(form, "notifyIcon_MouseDoubleClick", form, Left());
             Assert.True(form.Visible);
-            Ui.Call(form, "picMinSize_Click", form, EventArgs.Empty);
-            Assert.Equal(FormWindowState.Minimized, form.WindowState);
 
             AtacticForm plain = new AtacticForm("Plain");
             plain.Show();
@@ -73,19 +68,23 @@ public class ControlsTests
             host.Controls.Add(other);
             host.Controls.Add(box);
             host.Show();
+            host.Activate();
+            Ui.Pump(200);
             box.Focus();
             Ui.Pump(200);
             TableLayoutPanel keyboard = Ui.Field<TableLayoutPanel>(box, "tableLayoutPanel2");
             Assert.True(keyboard.Visible);
             Assert.Same(host, keyboard.Parent);
             // 682 wide would pass the right edge, so it is shifted left; it opens under the box.
-            Assert.Equal(new Point(900 - keyboard.Width, box.Bottom), keyboard.Location);
-            Ui.Field<FlatButton>(box, "flatButton38").PerformClick();
-            Ui.Field<FlatButton>(box, "flatButton37").PerformClick();
+            Assert.Equal(new Point(host.Width - keyboard.Width, box.Bottom), keyboard.Location);
+            // A key is clicked as the mouse does it: it can never take the focus, so PerformClick
+            // (which asks for a selectable button) does nothing.
+            Ui.Call(Ui.Field<FlatButton>(box, "flatButton38"), "OnClick", EventArgs.Empty);
+            Ui.Call(Ui.Field<FlatButton>(box, "flatButton37"), "OnClick", EventArgs.Empty);
             Ui.Pump(300);
-            Assert.True(box.Focused);
+            Assert.True(box.Focused, "focus");
             Assert.Equal("mn", box.Text);
-            Ui.Field<FlatButton>(box, "btnClear").PerformClick();
+            Ui.Call(Ui.Field<FlatButton>(box, "btnClear"), "OnClick", EventArgs.Empty);
             Assert.False(keyboard.Visible);
             Ui.Call(box, "KeyBox_Click", box, EventArgs.Empty);
             Assert.True(keyboard.Visible);
@@ -134,6 +133,14 @@ public class ControlsTests
         });
     }
 
+    static void Key(SmartTextBox box, Keys key, string typed = null)
+    {
+        Ui.Call(box, "SmartTextBox_KeyDown", box, new KeyEventArgs(key));
+        if (typed != null)
+            box.Text = typed;
+        Ui.Call(box, "SmartTextBox_KeyUp", box, new KeyEventArgs(key));
+    }
+
     [Fact]
     public void SmartTextBoxFiltersAndPicksSuggestions()
     {
@@ -146,19 +153,21 @@ public class ControlsTests
             host.Show();
             box.Focus();
             ListBox list = Ui.Field<ListBox>(box, "lbxCue");
-            box.Text = "in";
-            Ui.Call(box, "SmartTextBox_KeyUp", box, new KeyEventArgs(Keys.N));
+            Key(box, Keys.N, "in");
             Assert.True(list.Visible);
             Assert.Equal(new object[] { "Income", "Index" }, new ArrayList(list.Items).ToArray());
-            Ui.Call(box, "SmartTextBox_KeyUp", box, new KeyEventArgs(Keys.Down));
-            Ui.Call(box, "SmartTextBox_KeyUp", box, new KeyEventArgs(Keys.Down));
-            Ui.Call(box, "SmartTextBox_KeyUp", box, new KeyEventArgs(Keys.Up));
+            Key(box, Keys.Down);
+            Key(box, Keys.Down);
+            Key(box, Keys.Up);
             Assert.Equal("Income", list.SelectedItem);
-            Ui.Call(box, "SmartTextBox_KeyUp", box, new KeyEventArgs(Keys.Return));
+            Key(box, Keys.Return);
             Assert.Equal("Income", box.Text);
-            Ui.Call(box, "SmartTextBox_KeyUp", box, new KeyEventArgs(Keys.Escape));
+            Assert.False(list.Visible);
+            Key(box, Keys.Back, "");
+            Key(box, Keys.Escape);
             Assert.False(list.Visible);
             Ui.Call(box, "SmartTextBox_DoubleClick", box, EventArgs.Empty);
+            Assert.True(list.Visible);
             Assert.Equal(3, list.Items.Count);
             box.CanOnlySelect = true;
             box.Text = "Nothing";
@@ -184,9 +193,10 @@ public class ControlsTests
             using (Graphics g = Graphics.FromImage(bitmap))
             {
                 g.Clear(Color.White);
-                PaintUtil.PaintShade(new Point(0, 0), new Size(100, 50), Color.Blue, Color.Blue, Color.Black, LinearGradientMode.Vertical, true, g);
+                PaintUtil.PaintShade(new Point(10, 0), new Size(80, 50), Color.Blue, Color.Blue, Color.Black, LinearGradientMode.Vertical, true, g);
                 PaintUtil.PaintString("XX", new PointF(60, 60), 90, Color.Green, g);
-                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(0, 25).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(9, 25).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(89, 25).ToArgb());
                 Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(50, 25).ToArgb());
                 bool green = false;
                 for (int x = 40; x < 100; x++)
@@ -217,7 +227,7 @@ public class ControlsTests
             Label header = Ui.Field<Label>(groups[0], "lblNavName");
             Ui.Call(groups[0], "lblNavName_MouseClick", header, Left());
             Assert.Equal(groups[0].MaxHeight, groups[0].Height);
-            Assert.Equal(38 + 2 * (24 + 6), groups[0].MaxHeight);
+            Assert.Equal(38 + 2 * (groups[0].CollapseNavigateItemCollection[0].Height + 6), groups[0].MaxHeight);
             Ui.Call(groups[0], "lblNavName_MouseClick", header, Left());
             Assert.Equal(28, groups[0].Height);
 

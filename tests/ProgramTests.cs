@@ -136,7 +136,7 @@ public class ProgramTests : IClassFixture<UserServiceFixture>
             Assert.Equal(15, Tabs(form).TabCount);
             Func<string> refusal = Ui.Answer(DialogResult.OK);
             Click(form, "mnuFundAsset");
-            Assert.Contains("15", refusal());
+            Assert.Equal("智汇财富|OK|", refusal());
             Assert.Equal(15, Tabs(form).TabCount);
             Click(form, "mnuFirst");
             Assert.Equal("我的首页", Selected(form).Text);
@@ -172,7 +172,7 @@ public class ProgramTests : IClassFixture<UserServiceFixture>
             Assert.Equal(10, Tabs(form).TabCount);
             Func<string> refusal = Ui.Answer(DialogResult.OK);
             form.ShowView(typeof(FundView), "视图10");
-            Assert.Contains("10", refusal());
+            Assert.Equal("智汇财富|OK|", refusal());
             Assert.Equal(10, Tabs(form).TabCount);
             Click(form, "btnRefresh");
             Click(form, "mnuPrevious");
@@ -210,7 +210,7 @@ public class ProgramTests : IClassFixture<UserServiceFixture>
             MainForm form = Start();
             Func<string> question = Ui.Answer(DialogResult.Cancel);
             Click(form, "mnuRelogin");
-            Assert.Contains("确认重新登陆系统", question());
+            Assert.Equal("智汇财富|OK|Cancel|", question());
             Assert.False(Ui.Field<bool>(form, "_isReStart"));
             Discard(form);
         });

@@ -24,9 +24,18 @@ namespace LanteFen.Fund
     {
         public const string Namespace = "http://tempuri.org/";
 
+        // Read before the base constructor runs: under Mono that constructor switches the
+        // configuration system to the web one, which has no appSettings outside the exe's domain.
+        private static readonly string ServiceUrl;
+
+        static UserService()
+        {
+            ServiceUrl = ConfigurationManager.AppSettings["UserServiceUrl"];
+        }
+
         public UserService()
         {
-            Url = ConfigurationManager.AppSettings["UserServiceUrl"];
+            Url = ServiceUrl;
         }
 
         [SoapDocumentMethod(Namespace + "GetMaxClientCount", RequestNamespace = Namespace, ResponseNamespace = Namespace, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
