@@ -52,9 +52,12 @@ static class Ui
     public static Func<string> Answer(DialogResult result)
     {
         string seen = null;
+        DateTime until = DateTime.Now.AddSeconds(5);
         System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
         timer.Tick += delegate
         {
+            if (DateTime.Now > until)
+                timer.Stop();
             foreach (Form form in Application.OpenForms)
             {
                 if (!form.Modal)
@@ -79,7 +82,12 @@ static class Ui
 
     public static T Field<T>(object target, string name)
     {
-        return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy).GetValue(target);
+        for (Type type = target.GetType(); ; type = type.BaseType)
+        {
+            FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+            if (field != null)
+                return (T)field.GetValue(target);
+        }
     }
 
     public static object Call(object target, string name, params object[] args)

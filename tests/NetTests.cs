@@ -24,7 +24,7 @@ public class NetTests
         client.OnMemberChanged += e => log.Enqueue(name + (e.Login ? " login " : " exit ") + e.Member);
         client.OnExtensionResolve += e => log.Enqueue(name + " ext " + e.ExtensionMessage);
         client.OnServerDisconnect += () => log.Enqueue(name + " dropped");
-        Assert.True(client.Connect("127.0.0.1", port));
+        Assert.True(Wait(() => client.Connect("127.0.0.1", port)));
         return client;
     }
 

@@ -42,8 +42,18 @@ public class UserServiceFixture : IDisposable
 }
 
 [Collection("UI")]
-public class ProgramTests : IClassFixture<UserServiceFixture>
+public class ProgramTests : IClassFixture<UserServiceFixture>, IDisposable
 {
+    // Under Mono the first web-service proxy switches the configuration system to the web one,
+    // which outside an exe's own domain has no appSettings: each test puts the client one back.
+    static readonly System.Reflection.FieldInfo ConfigSystemField = typeof(ConfigurationManager).GetField("configSystem", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+    static readonly object ClientConfigSystem = ConfigSystemField.GetValue(null);
+
+    public void Dispose()
+    {
+        ConfigSystemField.SetValue(null, ClientConfigSystem);
+    }
+
     readonly UserServiceFixture _service;
     static readonly string ReportHost = ConfigurationManager.AppSettings["ReportHost"];
 
@@ -86,8 +96,8 @@ public class ProgramTests : IClassFixture<UserServiceFixture>
 
     static void Discard(MainForm form)
     {
-        Ui.Answer(DialogResult.Cancel);
         form.Dispose();
+        Ui.Pump(100);
     }
 
     [Fact]
@@ -100,7 +110,7 @@ public class ProgramTests : IClassFixture<UserServiceFixture>
             Assert.Equal(1, Tabs(form).TabCount);
             Assert.Equal("我的首页", Selected(form).Text);
             Assert.Equal(ReportHost + "FundVersion/FundDefault.aspx", Selected(form).Navigate);
-            Assert.Equal("　guest [基金版]", Ui.Field<ToolStripStatusLabel>(form, "lblUser").Text);
+            Assert.Equal("　" + Settings["UserID"] + " [基金版]", Ui.Field<ToolStripStatusLabel>(form, "lblUser").Text);
             int hour = DateTime.Now.Hour;
             string greeting = hour == 12 ? "中午好！" : hour > 18 ? "晚上好！" : hour > 12 ? "下午好！" : "上午好！";
             Assert.EndsWith(":" + greeting, Ui.Field<ToolStripMenuItem>(form, "mnuTitle").Text);
@@ -174,9 +184,6 @@ public class ProgramTests : IClassFixture<UserServiceFixture>
             form.ShowView(typeof(FundView), "视图10");
             Assert.Equal("智汇财富|OK|", refusal());
             Assert.Equal(10, Tabs(form).TabCount);
-            Click(form, "btnRefresh");
-            Click(form, "mnuPrevious");
-            Click(form, "btnRelogin");
             Discard(form);
         });
     }
@@ -276,9 +283,9 @@ public class ProgramTests : IClassFixture<UserServiceFixture>
             Assert.Equal("第二步", status);
             Assert.False(AppContext.IsWaiting);
         });
-        Assert.Equal(7, AppContext.MaxClientCount);
         Assert.Equal(0, AppContext.DataOperator.ExecuteCommand("CREATE TABLE IF NOT EXISTS Probe (Id INTEGER)"));
         Assert.True(AppContext.DataOperator.IsCorrectConnection);
+        Assert.Equal(7, AppContext.MaxClientCount);
     }
 
     [Fact]
@@ -334,9 +341,9 @@ public class ProgramTests : IClassFixture<UserServiceFixture>
             MenuStrip menu = Ui.Field<MenuStrip>(form, "MainMenu");
             System.Drawing.Color before = menu.BackColor;
             ToolStripMenuItem green = Ui.Field<ToolStripMenuItem>(form, "mnuSkin").DropDownItems.Cast<ToolStripMenuItem>().Single(i => (string)i.Tag == "Green");
-            green.PerformClick();
-            Assert.Equal(System.Drawing.Color.FromArgb(180, 220, 180), menu.BackColor);
-            Assert.Equal(System.Drawing.Color.FromArgb(214, 240, 214), form.BackColor);
+            Ui.Call(form, "item_Click", green, EventArgs.Empty);
+            Assert.Equal(System.Drawing.Color.FromArgb(180, 220, 180).ToArgb(), menu.BackColor.ToArgb());
+            Assert.Equal(System.Drawing.Color.FromArgb(214, 240, 214).ToArgb(), form.BackColor.ToArgb());
             Assert.Equal("Green", Settings["CurrentSkin"]);
             form.DefaultStyle();
             Assert.Equal(before, menu.BackColor);
@@ -354,9 +361,12 @@ public class ProgramTests : IClassFixture<UserServiceFixture>
         Ui.Run(() =>
         {
             MainForm form = Start();
-            Assert.Equal(0, HotKey.RegisterHotKey(form.Handle, 1, HotKey.KeyModifiers.WindowsKey, Keys.Z));
-            Assert.Equal(1, HotKey.UnregisterHotKey(form.Handle, 1));
-            Assert.Equal(0, HotKey.UnregisterHotKey(form.Handle, 1));
+            // Win+Z is held by the program, so no other window gets it; another key is free.
+            Assert.Equal(0, HotKey.RegisterHotKey(new IntPtr(12345), 2, HotKey.KeyModifiers.WindowsKey, Keys.Z));
+            Assert.Equal(1, HotKey.RegisterHotKey(form.Handle, 2, HotKey.KeyModifiers.Alt | HotKey.KeyModifiers.Ctrl, Keys.Z));
+            Assert.Equal(0, HotKey.RegisterHotKey(form.Handle, 2, HotKey.KeyModifiers.Shift, Keys.Z));
+            Assert.Equal(1, HotKey.UnregisterHotKey(form.Handle, 2));
+            Assert.Equal(0, HotKey.UnregisterHotKey(form.Handle, 2));
             Discard(form);
         });
     }

@@ -31,11 +31,11 @@ namespace LanteFen.Fund
             }
             foreach (Control control in _defaultColors.Keys)
             {
-                string back = control is ToolStrip ? "BarColor" : "BackColor";
-                if (colors.ContainsKey(back))
-                    control.BackColor = colors[back];
-                if (control is ToolStrip && colors.ContainsKey("ForeColor"))
-                    control.ForeColor = colors["ForeColor"];
+                ToolStrip bar = control as ToolStrip;
+                if (bar == null && colors.ContainsKey("BackColor"))
+                    control.BackColor = colors["BackColor"];
+                if (bar != null && colors.ContainsKey("BarColor"))
+                    SetColors(bar, colors["BarColor"], colors.ContainsKey("ForeColor") ? colors["ForeColor"] : bar.ForeColor);
             }
         }
 
@@ -48,9 +48,18 @@ namespace LanteFen.Fund
                 return;
             foreach (KeyValuePair<Control, Color[]> pair in _defaultColors)
             {
-                pair.Key.BackColor = pair.Value[0];
-                pair.Key.ForeColor = pair.Value[1];
+                if (pair.Key is ToolStrip)
+                    SetColors((ToolStrip)pair.Key, pair.Value[0], pair.Value[1]);
+                else
+                    pair.Key.BackColor = pair.Value[0];
             }
+        }
+
+        // Set through the ToolStrip type: Mono's ToolStrip hides Control's colours with its own.
+        private static void SetColors(ToolStrip bar, Color back, Color fore)
+        {
+            bar.BackColor = back;
+            bar.ForeColor = fore;
         }
 
         private void KeepDefaultStyle()
@@ -64,8 +73,9 @@ namespace LanteFen.Fund
             {
                 foreach (Control child in controls.Dequeue().Controls)
                 {
-                    if (child is ToolStrip)
-                        _defaultColors[child] = new Color[] { child.BackColor, child.ForeColor };
+                    ToolStrip bar = child as ToolStrip;
+                    if (bar != null)
+                        _defaultColors[bar] = new Color[] { bar.BackColor, bar.ForeColor };
                     controls.Enqueue(child);
                 }
             }
