@@ -30,7 +30,7 @@ class ExampleForm : AtacticForm
         Button wizard = new Button { Text = "Wizard...", Location = new Point(10, 130), Width = 100 };
         wizard.Click += delegate { ShowWizard(); };
         pnlMain.Controls.Add(wizard);
-        Panel painted = new Panel { Location = new Point(250, 10), Size = new Size(200, 140) };
+        Panel painted = new Panel { Location = new Point(10, 340), Size = new Size(200, 140) };
         painted.Paint += delegate(object sender, PaintEventArgs e)
         {
             PaintUtil.PaintShade(new Point(0, 0), painted.Size, Color.White, Color.SteelBlue, Color.Navy, LinearGradientMode.Vertical, true, e.Graphics);

@@ -17,6 +17,7 @@ namespace LanteFen.Fund.User
         {
             lblMessage.Dock = DockStyle.Bottom;
             lblMessage.Height = 30;
+            lblMessage.Padding = new Padding(12, 4, 12, 4);
             pnlFields = new TableLayoutPanel();
             pnlFields.Dock = DockStyle.Fill;
             pnlFields.ColumnCount = 2;
