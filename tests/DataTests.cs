@@ -53,6 +53,10 @@ public class DataTests
         Assert.True(data.IsCorrectConnection);
         Assert.Equal("System.Data.SQLite", data.ProviderName);
         Assert.False(new DataOperator("Bad", "Data Source=/no/such/dir/x.db3", "System.Data.SQLite", "NoMapping").IsCorrectConnection);
+        DataOperator named = new DataOperator("Named", "NoMapping");
+        Assert.True(named.IsCorrectConnection);
+        Assert.Equal("Data Source=named.db3", named.GetConnectionString());
+        Assert.Equal(System.Data.ConnectionState.Closed, named.GetConnection().State);
         Assert.Throws<NullReferenceException>(() => new DataProvider("NoSuchConnection"));
     }
 
