@@ -11,10 +11,6 @@ namespace peldeNex.Controls.Navigation
     {
         private CollapseNavigate _nav;
 
-        public event EventHandler<CollapseNavigateChildCollectionEventArgs> Inserted;
-        public event EventHandler<CollapseNavigateChildCollectionEventArgs> Removed;
-        public event EventHandler<CollapseNavigateChildCollectionUpdatedEventArgs> Updated;
-
         public CollapseNavigateChildCollection(CollapseNavigate nav)
         {
             _nav = nav;
@@ -23,32 +19,11 @@ namespace peldeNex.Controls.Navigation
         public CollapseNavigateChild this[int index]
         {
             get { return (CollapseNavigateChild)List[index]; }
-            set { List[index] = value; }
         }
 
         public void Add(CollapseNavigateChild value)
         {
             List.Add(value);
-        }
-
-        public void Insert(int index, CollapseNavigateChild value)
-        {
-            List.Insert(index, value);
-        }
-
-        public void Remove(CollapseNavigateChild value)
-        {
-            List.Remove(value);
-        }
-
-        public bool Contains(CollapseNavigateChild value)
-        {
-            return List.Contains(value);
-        }
-
-        public int IndexOf(CollapseNavigateChild value)
-        {
-            return List.IndexOf(value);
         }
 
         protected override void OnValidate(object value)
@@ -58,22 +33,16 @@ namespace peldeNex.Controls.Navigation
 
         protected override void OnInsertComplete(int index, object value)
         {
-            if (Inserted != null)
-                Inserted(this, new CollapseNavigateChildCollectionEventArgs(index, (CollapseNavigateChild)value));
             _nav.RefreshItems();
         }
 
         protected override void OnRemoveComplete(int index, object value)
         {
-            if (Removed != null)
-                Removed(this, new CollapseNavigateChildCollectionEventArgs(index, (CollapseNavigateChild)value));
             _nav.RefreshItems();
         }
 
         protected override void OnSetComplete(int index, object oldValue, object newValue)
         {
-            if (Updated != null)
-                Updated(this, new CollapseNavigateChildCollectionUpdatedEventArgs(index, (CollapseNavigateChild)oldValue, (CollapseNavigateChild)newValue));
             _nav.RefreshItems();
         }
 
