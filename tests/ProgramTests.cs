@@ -283,9 +283,24 @@ public class ProgramTests : IClassFixture<UserServiceFixture>, IDisposable
             Assert.Equal("第二步", status);
             Assert.False(AppContext.IsWaiting);
         });
-        Assert.Equal(0, AppContext.DataOperator.ExecuteCommand("CREATE TABLE IF NOT EXISTS Probe (Id INTEGER)"));
-        Assert.True(AppContext.DataOperator.IsCorrectConnection);
-        Assert.Equal(7, AppContext.MaxClientCount);
+
+        // The service, then the database, in a fresh process with the program's own config: only
+        // there does the service proxy's switch to the web configuration system read that config.
+        string folder = AppDomain.CurrentDomain.BaseDirectory;
+        System.CodeDom.Compiler.CompilerParameters options = new System.CodeDom.Compiler.CompilerParameters(new[] { "LanteFenFund.exe", "peldeNex.Data.dll", "System.Data.dll" }, Path.Combine(folder, "Probe.exe")) { GenerateExecutable = true };
+        Assert.False(new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options, @"class Probe { static void Main() {
+            System.Console.Write(LanteFen.Fund.ApplicationContext.MaxClientCount);
+            peldeNex.Data.DataOperator data = LanteFen.Fund.ApplicationContext.DataOperator;
+            data.ExecuteCommand(""CREATE TABLE IF NOT EXISTS Probe (Id INTEGER)"");
+            int id = System.Environment.TickCount;
+            data.Insert(""Probe"", new[] { ""Id"" }, new object[] { id });
+            System.Console.Write("" "" + data.Exists(""Probe"", new[] { ""Id"" }, new object[] { id }));
+        } }").Errors.HasErrors);
+        File.Copy(Path.Combine(folder, "LanteFenFund.exe.config"), Path.Combine(folder, "Probe.exe.config"), true);
+        Process probe = Process.Start(new ProcessStartInfo("mono", "Probe.exe") { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+        string output = probe.StandardOutput.ReadToEnd() + probe.StandardError.ReadToEnd();
+        probe.WaitForExit();
+        Assert.Equal("7 True", output);
     }
 
     [Fact]
