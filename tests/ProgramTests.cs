@@ -363,9 +363,13 @@ public class ProgramTests : IClassFixture<UserServiceFixture>, IDisposable
             form.DefaultStyle();
             Assert.Equal(before, menu.BackColor);
             Discard(form);
+            // Read back what item_Click saved, as a new start does; the account must survive it.
+            Settings.Reload();
+            Assert.Equal("guest", Settings["UserID"]);
             MainForm again = Start();
             Assert.True(Ui.Field<ToolStripMenuItem>(again, "mnuSkin").DropDownItems.Cast<ToolStripMenuItem>().Single(i => (string)i.Tag == "Green").Checked);
             Settings["CurrentSkin"] = "";
+            Settings.Save();
             Discard(again);
         });
     }

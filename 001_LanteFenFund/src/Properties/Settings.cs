@@ -14,6 +14,14 @@ namespace LanteFen.Fund.Properties
             get { return defaultInstance; }
         }
 
+        // Mono's provider saves a setting that was read but never set as empty: UserID is only
+        // read, so it is set to itself first.
+        public override void Save()
+        {
+            UserID = UserID;
+            base.Save();
+        }
+
         [UserScopedSetting]
         [DefaultSettingValue("guest")]
         public string UserID
