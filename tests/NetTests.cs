@@ -43,8 +43,10 @@ public class NetTests
         Assert.True(Wait(() => server.Clients.ContainsKey("a")), string.Join("; ", log));
         b.Login("b");
         Assert.True(Wait(() => log.Contains("a login b")), string.Join("; ", log));
+        // Messages sent back to back arrive one by one, however the reads split them.
         a.SendMessage("hi", "a", "b");
-        Assert.True(Wait(() => log.Contains("b msg a:hi")), string.Join("; ", log));
+        a.SendMessage("hi again", "a", "b");
+        Assert.True(Wait(() => log.Contains("b msg a:hi") && log.Contains("b msg a:hi again")), string.Join("; ", log));
         b.SendMessage("all", "b", "");
         Assert.True(Wait(() => log.Contains("a msg b:all")), string.Join("; ", log));
         a.SendExtensionMessage("x", "a", "b");
@@ -62,6 +64,8 @@ public class NetTests
         a2.SendMessage("again", "a", "");
         Assert.True(Wait(() => log.Contains("server msg a:again")), string.Join("; ", log));
         a.Disconnect(); b.Disconnect(); a2.Disconnect();
+        // A connection that closes without Exit is dropped from the table.
+        Assert.True(Wait(() => !server.Clients.ContainsKey("a")), string.Join("; ", log));
         server.StopListener();
         Assert.False(new Tcp.Client().Connect("127.0.0.1", 18401));
     }
@@ -72,6 +76,7 @@ public class NetTests
         ConcurrentQueue<string> log = new ConcurrentQueue<string>();
         Udp.Server server = new Udp.Server();
         server.SetIPAddress("127.0.0.1", 18402);
+        server.OnReceivedError += e => log.Enqueue("server error " + e.ErrorMsg);
         server.StartListen();
         Udp.Client[] clients = new Udp.Client[2];
         string[] names = { "c", "d" };
@@ -88,6 +93,9 @@ public class NetTests
             Thread.Sleep(100);
         }
         Thread.Sleep(1000);
+        // A datagram that is no message is reported and skipped; the server goes on.
+        Raw("junk");
+        Assert.True(Wait(() => log.Any(l => l.StartsWith("server error "))), string.Join("; ", log));
         clients[0].Login("c");
         Assert.True(Wait(() => server.ClientList.ContainsKey("c")), string.Join("; ", log));
         clients[1].Login("d");
@@ -97,12 +105,25 @@ public class NetTests
         Assert.DoesNotContain("c msg c:hi", log);
         clients[1].SendMessage("all", "d", "");
         Assert.True(Wait(() => log.Contains("c msg d:all")), string.Join("; ", log));
+        // A notice to a list of receivers skips a name that is not logged in.
+        Raw("Login" + "peldeNex.IMEx.Message" + "peldeNex.IMEx.Sender" + "e" + "peldeNex.IMEx.Receiver" + "zz,c");
+        Assert.True(Wait(() => log.Contains("c login e")), string.Join("; ", log));
+        string text = new string('x', 600);
+        clients[0].SendMessage(text, "c", "d");
+        Assert.True(Wait(() => log.Contains("d msg c:" + text)), string.Join("; ", log));
         clients[0].SendExtensionMessage("x", "c", "d");
         Assert.True(Wait(() => log.Contains("d ext x")), string.Join("; ", log));
         clients[1].Exit("d");
         Assert.True(Wait(() => log.Contains("c exit d")), string.Join("; ", log));
         Assert.False(server.ClientList.ContainsKey("d"));
         clients[0].StopListen(); clients[1].StopListen(); server.StopListen();
+    }
+
+    static void Raw(string message)
+    {
+        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(message);
+        using (System.Net.Sockets.UdpClient raw = new System.Net.Sockets.UdpClient())
+            raw.Send(bytes, bytes.Length, "127.0.0.1", 18402);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
 using System.Security.Cryptography;
@@ -61,6 +62,27 @@ namespace peldeNex.Net
                 UTF8Encoding encoding = new UTF8Encoding();
                 return encoding.GetBytes(message);
             }
+        }
+
+        /// <summary>
+        /// 从TCP流中读取下一条以Spliter.End结尾的消息，连接关闭时返回null
+        /// </summary>
+        /// <param name="socket"></param>
+        /// <param name="received">已收到但未处理的字节</param>
+        /// <returns></returns>
+        internal static string ReceiveMessage(Socket socket, List<byte> received)
+        {
+            int end;
+            while ((end = received.IndexOf(0)) < 0)
+            {
+                byte[] buffer = new byte[1024];
+                int length = socket.Receive(buffer);
+                if (length <= 0) return null;
+                received.AddRange(new ArraySegment<byte>(buffer, 0, length));
+            }
+            string message = Encoding.UTF8.GetString(received.GetRange(0, end).ToArray());
+            received.RemoveRange(0, end + 1);
+            return message;
         }
 
         /// <summary>

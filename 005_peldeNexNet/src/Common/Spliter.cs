@@ -17,5 +17,9 @@ namespace peldeNex.Net.Common
         /// 接收者分割符
         /// </summary>
         public static string Receiver = "peldeNex.IMEx.Receiver";
+        /// <summary>
+        /// TCP消息结束符（流中的消息以此分开）
+        /// </summary>
+        public static string End = "\0";
     }
 }

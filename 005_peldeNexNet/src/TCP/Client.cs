@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Net;
 using System.Net.Sockets;
@@ -70,7 +71,7 @@ namespace peldeNex.Net.TCP
                 //实例化套接字(ipv4,面向流的套接字,tcp协议) 
                 _socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 //创建ip对象 
-                IPEndPoint address = new IPEndPoint(Dns.GetHostEntry(ipAddress).AddressList[0], port);
+                IPEndPoint address = new IPEndPoint(Array.Find(Dns.GetHostEntry(ipAddress).AddressList, a => a.AddressFamily == AddressFamily.InterNetwork), port);
 
                 //与远程主机建立连接 
                 _socket.Connect(address);
@@ -85,6 +86,7 @@ namespace peldeNex.Net.TCP
             }
             catch
             {
+                _socket.Close();
                 return false;
             }
         }
@@ -111,7 +113,7 @@ namespace peldeNex.Net.TCP
             {
                 if (_socket == null) return;
 
-                byte[] sendBytes = Utility.EncryptMessage(Command.SendMsg + Spliter.MessageBody + message + Spliter.Sender + sender + Spliter.Receiver + receiver);
+                byte[] sendBytes = Utility.EncryptMessage(Command.SendMsg + Spliter.MessageBody + message + Spliter.Sender + sender + Spliter.Receiver + receiver + Spliter.End);
                 if (sendBytes.Length > 1024) return;
                 //通过clientSocket发送消息 
                 _socket.Send(sendBytes);
@@ -133,7 +135,7 @@ namespace peldeNex.Net.TCP
             {
                 if (_socket == null) return;
 
-                byte[] sendBytes = Utility.EncryptMessage(Command.Login + Spliter.MessageBody + Spliter.Sender + member + Spliter.Receiver);
+                byte[] sendBytes = Utility.EncryptMessage(Command.Login + Spliter.MessageBody + Spliter.Sender + member + Spliter.Receiver + Spliter.End);
                 _socket.Send(sendBytes);
             }
             catch (Exception)
@@ -152,7 +154,7 @@ namespace peldeNex.Net.TCP
             {
                 if (_socket == null) return;
 
-                byte[] sendBytes = Utility.EncryptMessage(Command.Exit + Spliter.MessageBody + Spliter.Sender + member + Spliter.Receiver);
+                byte[] sendBytes = Utility.EncryptMessage(Command.Exit + Spliter.MessageBody + Spliter.Sender + member + Spliter.Receiver + Spliter.End);
                 _socket.Send(sendBytes);
             }
             catch (Exception)
@@ -172,7 +174,7 @@ namespace peldeNex.Net.TCP
             {
                 if (_socket == null) return;
 
-                byte[] sendBytes = Utility.EncryptMessage(Command.Extension + Spliter.MessageBody + message + Spliter.Sender + sender + Spliter.Receiver + receiver);
+                byte[] sendBytes = Utility.EncryptMessage(Command.Extension + Spliter.MessageBody + message + Spliter.Sender + sender + Spliter.Receiver + receiver + Spliter.End);
                 if (sendBytes.Length > 1024) return;
                 //通过clientSocket发送消息 
                 _socket.Send(sendBytes);
@@ -193,7 +195,7 @@ namespace peldeNex.Net.TCP
             {
                 if (_socket == null) return;
 
-                byte[] sendBytes = Utility.EncryptMessage(message);
+                byte[] sendBytes = Utility.EncryptMessage(message + Spliter.End);
                 if (sendBytes.Length > 1024) return;
                 //通过clientSocket发送消息 
                 _socket.Send(sendBytes);
@@ -225,14 +227,11 @@ namespace peldeNex.Net.TCP
         {
             try
             {
-                byte[] buffer = new byte[1024];    //声明字节数组用于存放客户端发送的数据 
-                int length = _socket.Receive(buffer);
-                while (length > 0)
+                List<byte> received = new List<byte>();    //存放服务器发送而未处理的数据 
+                //发送的字符串 
+                string str = Utility.ReceiveMessage(_socket, received);
+                while (str != null)
                 {
-                    //发送的字符串 
-                    string str = Encoding.UTF8.GetString(buffer);
-                    str = str.Replace("\0", string.Empty);
-
                     var msg = Utility.ResolveClientMessage(str);
                     if (msg != null)
                     {
@@ -256,8 +255,7 @@ namespace peldeNex.Net.TCP
                         }
                     }
 
-                    buffer = new byte[1024];
-                    length = _socket.Receive(buffer);
+                    str = Utility.ReceiveMessage(_socket, received);
                 }
             }
             catch (Exception ex)

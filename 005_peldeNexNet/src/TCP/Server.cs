@@ -78,7 +78,7 @@ namespace peldeNex.Net.TCP
 
             string HostName = Dns.GetHostName();                  //得到主机名
             IPHostEntry ipEntry = Dns.GetHostEntry(HostName);     //ip设置
-            _ipAddress = ipEntry.AddressList[0].ToString();     //ip设置
+            _ipAddress = Array.Find(ipEntry.AddressList, a => a.AddressFamily == AddressFamily.InterNetwork).ToString();     //ip设置(IPv4)
             _port = 8317;                                       //端口号
             _connectListener = new BackgroundWorker();
             _connectListener.DoWork += listenConnect_DoWork;
@@ -159,22 +159,21 @@ namespace peldeNex.Net.TCP
         /// <param name="e"></param>
         private void receiveListener_DoWork(object sender, DoWorkEventArgs e)
         {
+            Socket socket = e.Argument as Socket;
             try
             {
-                Socket socket = e.Argument as Socket;
                 string endpoint = socket.RemoteEndPoint.ToString();
                 //建立连接后,为连接的socket开启一个线程监听该socket传过来的数据 
 
-                byte[] buffer = new byte[1024];    //声明字节数组用于存放客户端发送的数据 
+                List<byte> received = new List<byte>();    //存放客户端发送而未处理的数据 
 
-                int length = socket.Receive(buffer);
-                while (length > 0)
+                //发送的字符串 
+                string str = Utility.ReceiveMessage(socket, received);
+                while (str != null)
                 {
-                    //发送的字符串 
-                    string str = Encoding.UTF8.GetString(buffer);
-                    str = str.Replace("\0", string.Empty);
-
                     var msg = Utility.ResolveServerMessage(str);
+                    //各连接的线程共用客户端表
+                    lock (Clients)
                     if (msg != null)
                     {
                         switch (msg.Command)
@@ -239,13 +238,29 @@ namespace peldeNex.Net.TCP
                         }
                     }
 
-                    buffer = new byte[1024];
-                    length = socket.Receive(buffer);
+                    str = Utility.ReceiveMessage(socket, received);
                 }
             }
             catch (Exception ex)
             {
                 if (OnReceivedError != null) OnReceivedError(new ReceivedErrorEventArgs(ex.Message));
+            }
+            finally
+            {
+                //连接断开: 关闭socket, 仍以该socket登记的成员注销并通知
+                string member = null;
+                lock (Clients)
+                {
+                    foreach (var client in Clients)
+                        if (client.Value == socket) member = client.Key;
+                    if (member != null)
+                    {
+                        Clients.Remove(member);
+                        MemberChanged(Command.Exit, member);
+                    }
+                }
+                if (member != null && OnMemberChanged != null) OnMemberChanged(new MemberChangedEventArgs(false, member));
+                socket.Close();
             }
         }
 
@@ -268,7 +283,7 @@ namespace peldeNex.Net.TCP
         {
             try
             {
-                byte[] sendBytes = Encoding.UTF8.GetBytes(Command.Disconnect + Spliter.MessageBody + Spliter.Sender);
+                byte[] sendBytes = Encoding.UTF8.GetBytes(Command.Disconnect + Spliter.MessageBody + Spliter.Sender + Spliter.End);
                 socket.Send(sendBytes);
                 socket.Disconnect(false);
                 socket.Close();
@@ -287,7 +302,7 @@ namespace peldeNex.Net.TCP
         /// <returns></returns>
         private void MemberChanged(string loginOrExit, string member)
         {
-            byte[] sendBytes = Encoding.UTF8.GetBytes(loginOrExit + Spliter.MessageBody + Spliter.Sender + member);
+            byte[] sendBytes = Encoding.UTF8.GetBytes(loginOrExit + Spliter.MessageBody + Spliter.Sender + member + Spliter.End);
             foreach (var key in Clients.Keys)
             {
                 try
@@ -317,7 +332,7 @@ namespace peldeNex.Net.TCP
                 if (!Clients.Keys.Contains(receiver)) return;
 
                 //编码
-                byte[] sendBytes = Encoding.UTF8.GetBytes(loginOrExit + Spliter.MessageBody + Spliter.Sender + member);
+                byte[] sendBytes = Encoding.UTF8.GetBytes(loginOrExit + Spliter.MessageBody + Spliter.Sender + member + Spliter.End);
                 //发送
                 Clients[receiver].Send(sendBytes);
             }
@@ -340,7 +355,7 @@ namespace peldeNex.Net.TCP
                 //检查接收者是否已经连接
                 if (!Clients.Keys.Contains(receiver)) return;
                 //编码
-                byte[] sendBytes = Encoding.UTF8.GetBytes(Command.SendMsg + Spliter.MessageBody + message + Spliter.Sender + sender);
+                byte[] sendBytes = Encoding.UTF8.GetBytes(Command.SendMsg + Spliter.MessageBody + message + Spliter.Sender + sender + Spliter.End);
                 //发送
                 Clients[receiver].Send(sendBytes);
             }
@@ -358,7 +373,7 @@ namespace peldeNex.Net.TCP
         private void SendMessage(string message, string sender)
         {
             //编码
-            byte[] sendBytes = Encoding.UTF8.GetBytes(Command.SendMsg + Spliter.MessageBody + message + Spliter.Sender + sender);
+            byte[] sendBytes = Encoding.UTF8.GetBytes(Command.SendMsg + Spliter.MessageBody + message + Spliter.Sender + sender + Spliter.End);
             foreach (var key in Clients.Keys)
             {
                 try
@@ -382,7 +397,7 @@ namespace peldeNex.Net.TCP
         {
 
             //编码
-            byte[] sendBytes = Encoding.UTF8.GetBytes(Command.Extension + Spliter.MessageBody + message + Spliter.Sender);
+            byte[] sendBytes = Encoding.UTF8.GetBytes(Command.Extension + Spliter.MessageBody + message + Spliter.Sender + Spliter.End);
             foreach (var key in Clients.Keys)
             {
                 try
@@ -410,7 +425,7 @@ namespace peldeNex.Net.TCP
                 //检查接收者是否已经连接
                 if (!Clients.Keys.Contains(receiver)) return;
                 //编码
-                byte[] sendBytes = Encoding.UTF8.GetBytes(Command.Extension + Spliter.MessageBody + message + Spliter.Sender);
+                byte[] sendBytes = Encoding.UTF8.GetBytes(Command.Extension + Spliter.MessageBody + message + Spliter.Sender + Spliter.End);
                 //发送
                 Clients[receiver].Send(sendBytes);
             }

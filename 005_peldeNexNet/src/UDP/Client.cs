@@ -61,7 +61,7 @@ namespace peldeNex.Net.UDP
         {
             string hostName = Dns.GetHostName();
             IPHostEntry ipEntry = Dns.GetHostEntry(hostName);
-            _ipAddress = ipEntry.AddressList[0].ToString();
+            _ipAddress = Array.Find(ipEntry.AddressList, a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
         }
 
         #region 方法
@@ -82,7 +82,7 @@ namespace peldeNex.Net.UDP
             }
             catch (Exception)
             {
-                _sIPAddress = Dns.GetHostEntry(ipAddress).AddressList[0].ToString();
+                _sIPAddress = Array.Find(Dns.GetHostEntry(ipAddress).AddressList, a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
                 _sPort = port;
             }
         }
@@ -98,6 +98,8 @@ namespace peldeNex.Net.UDP
             {
                 _thread = new Thread(ReceiveLoop);
                 _thread.Start();
+                //等端口绑定后才能登录和发送
+                SpinWait.SpinUntil(() => (_socket != null && _socket.IsBound) || !_thread.IsAlive);
             }
             catch (Exception)
             {
@@ -113,8 +115,13 @@ namespace peldeNex.Net.UDP
         {
             if (_thread != null)
             {
-                _socket.Shutdown(SocketShutdown.Both);
-                _socket.Close();
+                if (_socket != null)
+                {
+                    //未连接的UDP套接字关闭收发时会出错
+                    try { _socket.Shutdown(SocketShutdown.Both); }
+                    catch (SocketException) { }
+                    _socket.Close();
+                }
                 _thread.Abort();
                 _thread = null;
             }
@@ -141,8 +148,9 @@ namespace peldeNex.Net.UDP
                         _socket.Bind(localEP);
                         break;
                     }
-                    catch
+                    catch (SocketException ex) when (ex.SocketErrorCode == SocketError.AddressAlreadyInUse || ex.SocketErrorCode == SocketError.AccessDenied)
                     {
+                        //端口被占用时换一个
                         _port = random.Next(1, 65535);
                         continue;
                     }
@@ -150,16 +158,17 @@ namespace peldeNex.Net.UDP
 
                 while (true)
                 {
-                    byte[] buffer = new byte[512];
+                    byte[] buffer = new byte[65536];    //可容纳最大的数据报
                     EndPoint localEP = new IPEndPoint(IPAddress.Parse(_ipAddress), _port);
 
                     int receive = _socket.ReceiveFrom(buffer, ref localEP);
                     IPEndPoint fromEP = (IPEndPoint)localEP;
 
-                    string message = Encoding.UTF8.GetString(buffer);
+                    string message = Encoding.UTF8.GetString(buffer, 0, receive);
                     message = message.Replace("\0", string.Empty);
 
                     Message messageEntity = Utility.ResolveClientMessage(message);
+                    if (messageEntity == null) continue;
 
                     switch (messageEntity.Command)
                     {

@@ -44,7 +44,7 @@ namespace peldeNex.Net.UDP
         {
             string hostName = Dns.GetHostName();
             IPHostEntry ipEntry = Dns.GetHostEntry(hostName);
-            _ipAddress = ipEntry.AddressList[0].ToString();
+            _ipAddress = Array.Find(ipEntry.AddressList, a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
             _port = 8317;
 
             _clientList = new Dictionary<string, IPEndPoint>();
@@ -88,8 +88,13 @@ namespace peldeNex.Net.UDP
         {
             if (_thread != null)
             {
-                _socket.Shutdown(SocketShutdown.Both);
-                _socket.Close();
+                if (_socket != null)
+                {
+                    //未连接的UDP套接字关闭收发时会出错
+                    try { _socket.Shutdown(SocketShutdown.Both); }
+                    catch (SocketException) { }
+                    _socket.Close();
+                }
                 _thread.Abort();
                 _thread = null;
             }
@@ -110,7 +115,7 @@ namespace peldeNex.Net.UDP
 
                 while (true)
                 {
-                    byte[] buffer = new byte[512];
+                    byte[] buffer = new byte[65536];    //可容纳最大的数据报
                     EndPoint localEP = new IPEndPoint(iep.Address, iep.Port);
 
                     int receive = _socket.ReceiveFrom(buffer, ref localEP);
@@ -120,6 +125,13 @@ namespace peldeNex.Net.UDP
                     message = message.Replace("\0", string.Empty);
 
                     Message messageEntity = Utility.ResolveServerMessage(message);
+                    //无法解析的消息（如私钥无法读取）通知后跳过
+                    if (messageEntity == null)
+                    {
+                        if (OnReceivedError != null)
+                            OnReceivedError(new ReceivedErrorEventArgs("无法解析的消息"));
+                        continue;
+                    }
 
                     if (!_clientList.Keys.Contains(messageEntity.Sender)) _clientList.Add(messageEntity.Sender, fromEP);
 
@@ -208,7 +220,7 @@ namespace peldeNex.Net.UDP
             foreach (string key in receiver.Split(','))
             {
                 IPEndPoint iep = GetEndPointByClientId(key);
-                if (iep == null) return;
+                if (iep == null) continue;
 
                 _socket.SendTo(buffer, iep);
             }
