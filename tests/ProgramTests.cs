@@ -129,10 +129,13 @@ public class ProgramTests : IClassFixture<UserServiceFixture>, IDisposable
         Ui.Run(() =>
         {
             MainForm form = Start();
-            Click(form, "mnuOpenFund");
-            Assert.Equal("开放式基金", Selected(form).Text);
-            Assert.Equal(ReportHost + "Fund/OpenFundList.aspx", Selected(form).Navigate);
-            Click(form, "mnuFundCompare");
+            // Three clicks before the window gets its next message: two tabs, each with its page.
+            foreach (string item in new[] { "mnuOpenFund", "mnuFundCompare", "mnuFundCompare" })
+                Ui.Field<ToolStripItem>(form, item).PerformClick();
+            Ui.Pump(150);
+            Assert.Equal(3, Tabs(form).TabCount);
+            Assert.Equal("开放式基金", Tabs(form).TabPages[1].Text);
+            Assert.Equal(ReportHost + "Fund/OpenFundList.aspx", ((CustomTabpage)Tabs(form).TabPages[1]).Navigate);
             Click(form, "tsbCompare");
             Assert.Equal(3, Tabs(form).TabCount);
             Click(form, "mnuBuy");

@@ -1315,13 +1315,13 @@ namespace LanteFen.Fund
         }
 
         /// <summary>
-        /// Builds the skin menu from files in the "Skin" directory. That path is relative to the
-        /// current working directory, and Directory.GetFiles throws if the directory is missing. A
-        /// file is listed only if its base name appears in the pipe-separated list below.
+        /// Builds the skin menu from files in the "Skin" directory beside the program, whatever
+        /// the working directory. A file is listed only if its base name appears in the
+        /// pipe-separated list below.
         /// </summary>
         private void LoadSkin()
         {
-            string[] skinFiles = Directory.GetFiles("Skin");
+            string[] skinFiles = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Skin"));
             foreach (string skinFile in skinFiles)
             {
                 ToolStripMenuItem item = new ToolStripMenuItem();
@@ -1391,7 +1391,7 @@ namespace LanteFen.Fund
             {
                 // The style file path is built as Skin/<Tag>.yskn, which ties the menu Tag to the
                 // file name on disk.
-                this.RefreshStyle("Skin/" + selected.Tag.ToString() + ".yskn");
+                this.RefreshStyle(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Skin/" + selected.Tag.ToString() + ".yskn"));
             }
             else
             {
@@ -1435,18 +1435,18 @@ namespace LanteFen.Fund
                     return;
                 }
                 // These two fields pass the target to NewNavigateTabPages, which takes no
-                // arguments because it runs through a MethodInvoker.
+                // arguments because it can run through a MethodInvoker. It runs here, before the
+                // next click can change them, and the tab is there for that click's check.
                 _url = url;
                 _urlTitle = title;
-                Thread thread = new Thread(new ThreadStart(Thread_NewNavigateTabPages));
-                thread.Start();
+                NewNavigateTabPages();
             }
         }
 
         /// <summary>
-        /// Runs on a worker thread started by WebShowView. It touches no control itself;
-        /// BeginInvoke queues NewNavigateTabPages onto the UI thread that owns MainTab, so the
-        /// form's handle must already exist.
+        /// For a worker thread: it touches no control itself; BeginInvoke queues
+        /// NewNavigateTabPages onto the UI thread that owns MainTab, so the form's handle must
+        /// already exist.
         /// </summary>
         private void Thread_NewNavigateTabPages()
         {
@@ -1456,8 +1456,7 @@ namespace LanteFen.Fund
         }
 
         /// <summary>
-        /// Builds the tab from _url and _urlTitle as they stand when the UI thread runs this, not
-        /// as they stood when WebShowView queued it.
+        /// Builds the tab from _url and _urlTitle as they stand when the UI thread runs this.
         /// </summary>
         public void NewNavigateTabPages()
         {

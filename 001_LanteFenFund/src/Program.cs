@@ -107,7 +107,9 @@ namespace LanteFen.Fund
                 return;
             }
 
+            // Close only hides a box shown by ShowDialog, so it is disposed as well.
             _waitingForm.Close();
+            _waitingForm.Dispose();
             // Clearing the field lets IsWaiting report false and makes the next ShowWaiting build
             // a new box.
             _waitingForm = null;
@@ -130,6 +132,7 @@ namespace LanteFen.Fund
             ErrorForm frm = new ErrorForm();
             frm.TopMost = true;
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         static int _maxClientCount;
