@@ -48,6 +48,10 @@ public class ControlsTests
             Assert.False(form.Visible);
             Ui.Call(form, "notifyIcon_MouseDoubleClick", form, Left());
             Assert.True(form.Visible);
+            // 退出系统 (Application.Exit) and a shutdown are not turned into a hide.
+            FormClosingEventArgs exit = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
+            Ui.Call(form, "AtacticForm_FormClosing", form, exit);
+            Assert.False(exit.Cancel);
 
             AtacticForm plain = new AtacticForm("Plain");
             plain.Show();
@@ -91,6 +95,13 @@ public class ControlsTests
             other.Focus();
             Ui.Pump(200);
             Assert.False(keyboard.Visible);
+            // Short of room to the right and below: shifted left and opened above the box.
+            KeyBox low = new KeyBox { Location = new Point(300, 260) };
+            host.Controls.Add(low);
+            low.Focus();
+            Ui.Pump(200);
+            TableLayoutPanel lowKeyboard = Ui.Field<TableLayoutPanel>(low, "tableLayoutPanel2");
+            Assert.Equal(new Point(host.Width - lowKeyboard.Width, low.Top - lowKeyboard.Height), lowKeyboard.Location);
             host.Dispose();
         });
     }
@@ -129,6 +140,23 @@ public class ControlsTests
             Assert.Equal("0", box.Text);
             box.Text = "x";
             Assert.Equal(0m, box.Value);
+            box.Text = "5abc";
+            Assert.Equal(0m, box.Value);
+            // The box types '.' whatever the culture's separator, and reads it back the same.
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                box.Text = "";
+                foreach (char c in ".5")
+                    box.Type(c);
+                Assert.Equal("0.5", box.Text);
+                Assert.Equal(0.5m, box.Value);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
             host.Dispose();
         });
     }
@@ -203,6 +231,31 @@ public class ControlsTests
                     for (int y = 50; y < 100; y++)
                         green |= bitmap.GetPixel(x, y).G > 100 && bitmap.GetPixel(x, y).R < 100;
                 Assert.True(green);
+
+                // The blend runs down the text box, and a caller's transform stays.
+                g.Clear(Color.White);
+                g.TranslateTransform(5, 0);
+                PaintUtil.PaintString("XX", new PointF(55, 60), 0, Color.Lime, Color.Blue, g);
+                Assert.Equal(new float[] { 1, 0, 0, 1, 5, 0 }, g.Transform.Elements);
+                g.ResetTransform();
+                Color top = Color.Empty, bottom = Color.Empty;
+                for (int y = 40; y < 80; y++)
+                    for (int x = 40; x < 80; x++)
+                        if (bitmap.GetPixel(x, y).R < 128)
+                        {
+                            top = top.IsEmpty ? bitmap.GetPixel(x, y) : top;
+                            bottom = bitmap.GetPixel(x, y);
+                        }
+                Assert.True(top.G > top.B && bottom.B > bottom.G, top + " " + bottom);
+                // The simple overload draws from the origin, the whole text on the canvas.
+                g.Clear(Color.White);
+                PaintUtil.PaintString("XX", g);
+                SizeF size = g.MeasureString("XX", new Font("宋体", 9F));
+                bool right = false;
+                for (int x = (int)size.Width * 3 / 4; x < size.Width; x++)
+                    for (int y = 0; y < size.Height; y++)
+                        right |= bitmap.GetPixel(x, y).R < 128;
+                Assert.True(right);
             }
         });
     }
@@ -266,6 +319,40 @@ public class ControlsTests
             nav.RefreshScroll();
             Assert.True(nav.scrForMainPanel.Enabled);
             host.Dispose();
+
+            // An item three plain containers deep has no navigate panel to report to.
+            CollapseNavigateItem loose = new CollapseNavigateItem();
+            new Panel { Parent = new Panel { Parent = new Panel() } }.Controls.Add(loose);
+            Ui.Call(loose, "lblItemText_MouseLeave", loose, EventArgs.Empty);
+            Ui.Call(loose, "lblItemText_Click", loose, EventArgs.Empty);
+            Assert.Null(loose.TopParent);
+        });
+    }
+
+    [Fact]
+    public void ItemCollectionKeepsItsKeyTableInStepWithTheList()
+    {
+        Ui.Run(() =>
+        {
+            CollapseNavigateItemCollection items = new CollapseNavigateItemCollection(4);
+            CollapseNavigateItem a = new CollapseNavigateItem(), b = new CollapseNavigateItem(), c = new CollapseNavigateItem(), d = new CollapseNavigateItem();
+            items.Add(a);
+            items.Add(b);
+            items[0] = c;
+            Assert.Same(c, items[0]);
+            Assert.Same(c, items[c.Key]);
+            Assert.Null(items[a.Key]);
+            items[c.Key] = d;
+            Assert.Same(d, items[0]);
+            Assert.Same(d, items[d.Key]);
+            Assert.Null(items[c.Key]);
+            Assert.Throws<ArgumentException>(() => ((IList)items)[1] = "not an item");
+            Assert.Throws<ArgumentException>(() => items[1] = d);
+            Assert.Same(b, items[1]);
+            Assert.Same(b, items[b.Key]);
+            items.Remove(b);
+            items.Clear();
+            Assert.Equal(0, items.Count);
         });
     }
 

@@ -203,12 +203,12 @@ namespace peldeNex.Controls
         }
 
         /// <summary>
-        /// In tray mode every close, including from the system or taskbar, is cancelled and turned
-        /// into a hide. Only mnuExit's Application.Exit ends the process.
+        /// In tray mode a close by the user, from the close button or the taskbar, is cancelled
+        /// and turned into a hide. mnuExit's Application.Exit and a system shutdown still close.
         /// </summary>
         private void AtacticForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (_exitOrMinimized)
+            if (_exitOrMinimized && e.CloseReason == CloseReason.UserClosing)
             {
                 e.Cancel = true;
                 this.Visible = false;

@@ -825,15 +825,15 @@ namespace peldeNex.Controls
             // Top is the box's bottom edge. Example: a box at Y=120 with Height 24 opens the panel
             // at Top=144.
             int Top = this.Location.Y + this.Height;
-            // The keyboard opens directly below the box, in the parent's client coordinates, and
-            // at most one correction is applied. If the 682-wide panel would run past the parent's
-            // right edge, it moves left so its right edge meets the parent's. Only when that is
-            // not the case is the bottom edge checked. Example: a box at X=100 in a 700-wide
-            // parent leaves 700-100=600 < 682, so Left = 700-682 = 18. A parent narrower than 682
-            // gives a negative Left.
+            // The keyboard opens directly below the box, in the parent's client coordinates. If
+            // the 682-wide panel would run past the parent's right edge, it moves left so its
+            // right edge meets the parent's. Example: a box at X=100 in a 700-wide parent leaves
+            // 700-100=600 < 682, so Left = 700-682 = 18. A parent narrower than 682 gives a
+            // negative Left. If it would run past the bottom edge, it opens above the box instead.
             if (this.Parent.Width - this.Location.X < tableLayoutPanel2.Width) {
                 Left = this.Parent.Width - tableLayoutPanel2.Width;
-            } else if (this.Parent.Height - this.Location.Y < tableLayoutPanel2.Height) {
+            }
+            if (this.Parent.Height - Top < tableLayoutPanel2.Height) {
                 Top = this.Location.Y - tableLayoutPanel2.Height;
             }
             tableLayoutPanel2.Location = new Point(Left, Top);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace peldeNex.Controls
@@ -32,13 +33,14 @@ namespace peldeNex.Controls
                 {
                     return 0;
                 }
-                // Convert.ToDecimal uses the current culture, so a culture whose decimal separator
-                // is not '.' can reject or misread text this box produces.
-                return Convert.ToDecimal(this.Text);//符合标准输出
+                // The box always uses '.', whatever the culture; text that is no number, such as
+                // pasted letters, is read as 0 as well.
+                decimal value;
+                return decimal.TryParse(this.Text, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out value) ? value : 0;//符合标准输出
             }
             set
             {
-                this.Text = value.ToString();
+                this.Text = value.ToString(CultureInfo.InvariantCulture);
             }
 
         }
@@ -81,7 +83,7 @@ namespace peldeNex.Controls
 
                   if (Text.IndexOf('0') != (Text.Length - 1) && Text.IndexOf('.') != (Text.Length - 2))
                   {
-                      this.Text = Convert.ToDecimal(this.Text).ToString();
+                      this.Text = Value.ToString(CultureInfo.InvariantCulture);
                       this.SelectionStart = this.Text.Length;
                   }
 
@@ -109,7 +111,7 @@ namespace peldeNex.Controls
               // skipped right after '.' so "0." can be typed.
               if (Text.IndexOf('0') == 0 && (int)m.WParam != 46)
               {
-                  this.Text = Convert.ToDecimal(this.Text).ToString();
+                  this.Text = Value.ToString(CultureInfo.InvariantCulture);
                   this.SelectionStart = this.Text.Length;
               }
           }

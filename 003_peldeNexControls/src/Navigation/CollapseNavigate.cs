@@ -402,7 +402,7 @@ namespace peldeNex.Controls.Navigation
             if (this._selectedItem == null)
                 peldeNex.Controls.Utilities.PaintUtil.PaintString("当前没有选中项", new PointF(19, 120), -90, Color.FromArgb(21, 66, 139), e.Graphics);
             else
-                peldeNex.Controls.Utilities.PaintUtil.PaintString(_selectedItem.ParentNav.Caption + " - " + _selectedItem.Caption, new PointF(19, 120), 90, Color.FromArgb(21, 66, 139), e.Graphics);
+                peldeNex.Controls.Utilities.PaintUtil.PaintString(_selectedItem.ParentNav.Caption + " - " + _selectedItem.Caption, new PointF(19, 120), -90, Color.FromArgb(21, 66, 139), e.Graphics);
         }
         /// <summary>
         /// 激活左侧导航菜单

@@ -72,7 +72,7 @@ namespace peldeNex.Controls.Navigation
                 // hover and release work before the item is placed in a panel.
                 if (this.Parent == null) return null;
                 if (this.Parent.Parent == null) return null;
-                if (this.Parent.Parent.Parent == null) return null;
+                if (this.ParentNav == null) return null;
                 if ((this.Parent.Parent.Parent as CollapseNavigateChild).ParentNavForm == null) return null;
                 if ((this.Parent.Parent.Parent as CollapseNavigateChild).ParentNavForm.Parent == null) return null;
                 return (this.Parent.Parent.Parent as CollapseNavigateChild).ParentNavForm.Parent as CollapseNavigate;
@@ -140,6 +140,8 @@ namespace peldeNex.Controls.Navigation
 
         private void lblItemText_Click(object sender, EventArgs e)
         {
+            if (this.TopParent == null) return;
+
             // Resets every other item in every child group, so only one item in the whole panel
             // stays highlighted.
             foreach (CollapseNavigateChild child in this.TopParent.CollapseNavigateChildCollection)

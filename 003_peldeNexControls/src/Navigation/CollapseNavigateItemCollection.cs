@@ -64,8 +64,7 @@ namespace peldeNex.Controls.Navigation
             set
             {
                 if (value == null) throw new ArgumentNullException();
-                if (!_innerDictionary.ContainsKey(value.Name)) throw new ArgumentException();
-                _innerDictionary[value.Name] = value;
+                // OnSet checks the item and OnSetComplete files it under its Key.
                 List[index] = value;
             }
         }
@@ -76,9 +75,10 @@ namespace peldeNex.Controls.Navigation
             get { return (CollapseNavigateItem)_innerDictionary[key]; }
             set
             {
+                // Replaces the item filed under key, in the list as well as in the table.
                 if (value == null) throw new ArgumentNullException();
-                if (key != value.Name) throw new ArgumentException();
-                _innerDictionary[key] = value;
+                if (!_innerDictionary.ContainsKey(key)) throw new ArgumentException();
+                List[IndexOf(this[key])] = value;
             }
         }
 
@@ -142,7 +142,7 @@ namespace peldeNex.Controls.Navigation
             _innerDictionary.Clear();
             base.OnClearComplete();
             OnCleared(EventArgs.Empty);
-            _colNav.RefreshItems();
+            if (_colNav != null) _colNav.RefreshItems();
         }
 
         protected override void OnRemove(int index, object value)
@@ -164,7 +164,7 @@ namespace peldeNex.Controls.Navigation
             _innerDictionary.Remove(dockableControl.Key);
             base.OnRemoveComplete(index, value);
             OnRemoved(new CollapseNavigateItemCollectionEventArgs(index, dockableControl));
-            _colNav.RefreshItems();
+            if (_colNav != null) _colNav.RefreshItems();
         }
 
         protected override void OnInsert(int index, object value)
@@ -185,14 +185,16 @@ namespace peldeNex.Controls.Navigation
             base.OnInsertComplete(index, value);
             OnInserted(new CollapseNavigateItemCollectionEventArgs(index, dockableControl));
             // RefreshItems runs after the events, so the owner lays out the final contents.
-            _colNav.RefreshItems();
+            if (_colNav != null) _colNav.RefreshItems();
         }
 
         protected override void OnSet(int index, object oldValue, object newValue)
         {
             CollapseNavigateItem oldDockableControl = oldValue as CollapseNavigateItem;
             CollapseNavigateItem newDockableControl = newValue as CollapseNavigateItem;
-            if (oldDockableControl == null && newValue == null) throw new ArgumentException();
+            if (oldDockableControl == null || newDockableControl == null) throw new ArgumentException();
+            // Checked before the list changes, so a rejected item leaves list and table as they were.
+            if (newDockableControl != oldDockableControl && _innerDictionary.ContainsKey(newDockableControl.Key)) throw new ArgumentException();
             base.OnSet(index, oldValue, newValue);
             OnUpdating(new CollapseNavigateItemCollectionUpdatedEventArgs(index, oldDockableControl, newDockableControl));
         }
@@ -201,14 +203,14 @@ namespace peldeNex.Controls.Navigation
         {
             CollapseNavigateItem oldDockableControl = oldValue as CollapseNavigateItem;
             CollapseNavigateItem newDockableControl = newValue as CollapseNavigateItem;
-            if (oldDockableControl == null && newValue == null) throw new ArgumentException();
+            if (oldDockableControl == null || newDockableControl == null) throw new ArgumentException();
             // The old key is removed before the new one is added, so putting an item back at its
             // own index succeeds.
             _innerDictionary.Remove(oldDockableControl.Key);
             _innerDictionary.Add(newDockableControl.Key, newDockableControl);
             base.OnSetComplete(index, oldValue, newValue);
             OnUpdated(new CollapseNavigateItemCollectionUpdatedEventArgs(index, oldDockableControl, newDockableControl));
-            _colNav.RefreshItems();
+            if (_colNav != null) _colNav.RefreshItems();
         }
 
         /// <summary>

@@ -49,31 +49,29 @@ namespace peldeNex.Controls.Utilities
             float _x = _originPoint.X - _size.Width / 2;
             float _y = _originPoint.Y - _size.Height / 2;
 
-            // The gradient rectangle is 0.._x wide and 10 high, so the vertical blend repeats
-            // every 10 pixels. It does not follow the text box. An _x of zero or less (text
-            // centred at or left of its own half-width) gives a degenerate rectangle, which GDI+
-            // rejects.
+            // The vertical blend runs over the text box, top to bottom.
             if (useShade)
-                _brush = new LinearGradientBrush(new RectangleF(0, 0, _x, 10), _color1, color2, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+                _brush = new LinearGradientBrush(new RectangleF(_x, _y, _size.Width, _size.Height), _color1, color2, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
             else
                 _brush = new SolidBrush(color1);
             if (rotate)
             {
                 // RotateAt turns the drawing around _originPoint rather than the canvas origin. A
-                // positive angle is clockwise in screen coordinates.
-                Matrix _myMatrix = new Matrix();
-                _myMatrix.RotateAt(angle, _originPoint, MatrixOrder.Append);
-                // Setting Transform replaces any transform the caller had already set on g; it is
-                // not combined with it.
+                // positive angle is clockwise in screen coordinates. The rotation comes before any
+                // transform the caller had already set on g, which is put back afterwards.
+                Matrix _oldMatrix = g.Transform;
+                Matrix _myMatrix = g.Transform;
+                _myMatrix.RotateAt(angle, _originPoint, MatrixOrder.Prepend);
                 g.Transform = _myMatrix;
                 g.DrawString(str, _font, _brush, _x, _y);
-                // The transform is set back to identity, not to the transform the caller had
-                // before this call.
-                _myMatrix = new Matrix();
-                g.Transform = _myMatrix;//还原状态
+                g.Transform = _oldMatrix;//还原状态
+                _myMatrix.Dispose();
+                _oldMatrix.Dispose();
             }
             else
                 g.DrawString(str, _font, _brush, _x, _y);
+            _brush.Dispose();
+            _font.Dispose();
         }
         /// <summary>
         /// 绘制字符串
@@ -82,9 +80,12 @@ namespace peldeNex.Controls.Utilities
         /// <param name="g">画布</param>
         public static void PaintString(string str, Graphics g)
         {
-            // This overload draws plain black 9pt text centred on (1,1), so most of it lands left
-            // of and above the canvas origin.
-            PaintString(str, null, 9F, new PointF(1, 1), 0F, Color.Black, Color.White, false, false, g);
+            // This overload draws plain black 9pt text from the canvas origin: the text is centred
+            // on half its measured size.
+            SizeF size;
+            using (Font font = new Font("宋体", 9F))
+                size = g.MeasureString(str, font);
+            PaintString(str, null, 9F, new PointF(size.Width / 2, size.Height / 2), 0F, Color.Black, Color.White, false, false, g);
         }
 
 
@@ -150,6 +151,7 @@ namespace peldeNex.Controls.Utilities
             Rectangle _rect = new Rectangle(location,size);
             LinearGradientBrush _brush = new LinearGradientBrush(_rect, color1, color2, mode);
             g.FillRectangle(_brush,_rect);
+            _brush.Dispose();
             if (drawFrame)
             {
                 // The frame is shifted up and left by one pixel. Its right and bottom edges land
@@ -164,11 +166,14 @@ namespace peldeNex.Controls.Utilities
                 Point _startPointX1r2c1 = new Point(location.X, _rect.Height + location.Y);
                 Point _endPointX1r2c1 = new Point(_rect.Width + location.X, _rect.Height + location.Y);
 
-                // Each edge gets its own new Pen in frameColor.
-                g.DrawLine(new Pen(frameColor), _startPointX1r1c1, _endPointX1r1c1);
-                g.DrawLine(new Pen(frameColor), _startPointX1r1c2, _endPointX1r1c2);
-                g.DrawLine(new Pen(frameColor), _startPointX1r2c2, _endPointX1r2c2);
-                g.DrawLine(new Pen(frameColor), _startPointX1r2c1, _endPointX1r2c1);
+                // One Pen in frameColor draws every edge.
+                using (Pen _pen = new Pen(frameColor))
+                {
+                    g.DrawLine(_pen, _startPointX1r1c1, _endPointX1r1c1);
+                    g.DrawLine(_pen, _startPointX1r1c2, _endPointX1r1c2);
+                    g.DrawLine(_pen, _startPointX1r2c2, _endPointX1r2c2);
+                    g.DrawLine(_pen, _startPointX1r2c1, _endPointX1r2c1);
+                }
             }
         }
     }
