@@ -161,31 +161,40 @@ namespace peldeNex.OfficeUtility
         {
             //excel应用程序
             Excel.Application xlExcel = new Excel.ApplicationClass();
-            // Cells below refer to the active sheet of this new workbook. Row 1 holds the table
-            // name in A1 and column names from B1, each data row carries a 1-based serial number
-            // in column A, and values start in column B.
-            xlExcel.Application.Workbooks.Add(true);
-            //excel标题
-            xlExcel.Cells[1, 1] = tableName;
+            try
+            {
+                // Cells below refer to the active sheet of this new workbook. Row 1 holds the table
+                // name in A1 and column names from B1, each data row carries a 1-based serial number
+                // in column A, and values start in column B.
+                Excel.Workbook xlBook = xlExcel.Application.Workbooks.Add(true);
+                //excel标题
+                xlExcel.Cells[1, 1] = tableName;
 
-            // The table is looked up by name on every access; an unknown name gives null and the
-            // first use throws.
-            for (int i = 0; i < dsContent.Tables[tableName].Columns.Count; i++) //写字段名称
-            {
-                xlExcel.Cells[1, i + 2] = dsContent.Tables[tableName].Columns[i].ColumnName;
-            }
-            for (int i = 0; i < dsContent.Tables[tableName].Rows.Count; i++)//写入从第一列开始的序列（按行）
-            {
-                xlExcel.Cells[i + 2, 1] = i + 1;
-                for (int j = 0; j < dsContent.Tables[tableName].Columns.Count; j++)
+                // The table is looked up by name on every access; an unknown name gives null and the
+                // first use throws.
+                for (int i = 0; i < dsContent.Tables[tableName].Columns.Count; i++) //写字段名称
                 {
-                    xlExcel.Cells[i + 2, j + 2] = dsContent.Tables[tableName].Rows[i][j];
+                    xlExcel.Cells[1, i + 2] = dsContent.Tables[tableName].Columns[i].ColumnName;
                 }
+                for (int i = 0; i < dsContent.Tables[tableName].Rows.Count; i++)//写入从第一列开始的序列（按行）
+                {
+                    xlExcel.Cells[i + 2, 1] = i + 1;
+                    for (int j = 0; j < dsContent.Tables[tableName].Columns.Count; j++)
+                    {
+                        xlExcel.Cells[i + 2, j + 2] = dsContent.Tables[tableName].Rows[i][j];
+                    }
+                }
+                //excel保存: the filled workbook itself, at fileName
+                xlBook.SaveAs(fileName);
+                xlExcel.Workbooks.Close();
             }
-            //excel保存
-            xlExcel.Save(fileName);
-            // Only the workbooks are closed; the Excel process itself is not quit here.
-            xlExcel.Workbooks.Close();
+            finally
+            {
+                // The hidden Excel process ends, whether or not the export got through; an unsaved
+                // workbook is dropped without asking.
+                xlExcel.DisplayAlerts = false;
+                xlExcel.Quit();
+            }
         }
         public static void ExportExcel(DataSet dsContent, string fileName)
         {

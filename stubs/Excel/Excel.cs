@@ -1,7 +1,8 @@
 // Stand-in for Microsoft.Office.Interop.Excel, which no registry here serves and whose host,
 // Excel (reached through COM), cannot run here. It holds only the members ExcelControler calls:
-// the cells of the active workbook are kept in memory, Save writes them to the named file as
-// tab-separated rows, and Visible = true shows them by printing those rows to standard output.
+// the cells of the active workbook are kept in memory, a workbook's SaveAs writes them to the named
+// file as tab-separated rows, Visible = true shows them by printing those rows to standard output,
+// and Quit closes every workbook.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,7 +16,8 @@ namespace Microsoft.Office.Interop.Excel
         Workbooks Workbooks { get; }
         Range Cells { get; }
         bool Visible { get; set; }
-        void Save(object fileName);
+        bool DisplayAlerts { get; set; }
+        void Quit();
     }
 
     public class ApplicationClass : Application
@@ -48,9 +50,11 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        public void Save(object fileName)
+        public bool DisplayAlerts { get; set; }
+
+        public void Quit()
         {
-            File.WriteAllText(fileName.ToString(), Cells.ToText());
+            _workbooks.Close();
         }
     }
 
@@ -78,6 +82,11 @@ namespace Microsoft.Office.Interop.Excel
         private readonly Range _cells = new Range();
 
         public Range Cells { get { return _cells; } }
+
+        public void SaveAs(object fileName)
+        {
+            File.WriteAllText(fileName.ToString(), _cells.ToText());
+        }
     }
 
     public class Range
