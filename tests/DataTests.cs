@@ -57,7 +57,7 @@ public class DataTests
         Assert.True(named.IsCorrectConnection);
         Assert.Equal("Data Source=named.db3", named.GetConnectionString());
         Assert.Equal(System.Data.ConnectionState.Closed, named.GetConnection().State);
-        Assert.Throws<NullReferenceException>(() => new DataProvider("NoSuchConnection"));
+        Assert.Throws<System.Configuration.ConfigurationErrorsException>(() => new DataProvider("NoSuchConnection"));
     }
 
     [Fact]
@@ -122,6 +122,7 @@ public class DataTests
         data.TransInsert("Fund", new[] { "Id", "Name" }, new object[] { 10, "Lost" });
         Assert.ThrowsAny<Exception>(() => data.TransInsert("Fund", new[] { "Id", "Name" }, new object[] { 1, "Duplicate" }));
         Assert.False(data.Exists("Fund", new[] { "Id" }, new object[] { 10 }));
+        Assert.Equal(ConnectionState.Closed, Ui.Field<System.Data.Common.DbConnection>(data, "_connection").State);
 
         foreach (bool updateAnyway in new[] { true, false })
         {

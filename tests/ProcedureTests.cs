@@ -21,6 +21,7 @@ public class ProcedureTests
             "CREATE OR REPLACE PROCEDURE fund_stats(IN p_min DECIMAL(8,2), OUT p_count INT, OUT p_max DECIMAL(8,2)) SELECT COUNT(*), MAX(Price) INTO p_count, p_max FROM Fund WHERE Price >= p_min",
             "CREATE OR REPLACE PROCEDURE fund_list(IN p_min DECIMAL(8,2), OUT p_count INT) BEGIN SELECT Id, Name FROM Fund WHERE Price >= p_min ORDER BY Id; SELECT COUNT(*) AS Total FROM Fund; SELECT COUNT(*) INTO p_count FROM Fund WHERE Price >= p_min; END",
             "CREATE OR REPLACE PROCEDURE fund_names() SELECT Name FROM Fund ORDER BY Id",
+            "CREATE OR REPLACE PROCEDURE fund_total(OUT p_count INT) SELECT COUNT(*) INTO p_count FROM Fund",
             "CREATE OR REPLACE FUNCTION fund_count(p_min DECIMAL(8,2)) RETURNS INT READS SQL DATA RETURN (SELECT COUNT(*) FROM Fund WHERE Price >= p_min)" })
             data.ExecuteCommand(sql);
         return data;
@@ -35,6 +36,7 @@ public class ProcedureTests
         IDictionary<string, object> outputs = data.ExecuteProcedure("fund_stats", new[] { "p_min" }, new object[] { 1.2m }, new[] { "p_count", "p_max" });
         Assert.Equal(2, Convert.ToInt32(outputs["p_count"]));
         Assert.Equal(1.50m, Convert.ToDecimal(outputs["p_max"]));
+        Assert.Equal(3, Convert.ToInt32(data.ExecuteProcedure("fund_total", null, null, new[] { "p_count" })["p_count"]));
     }
 
     [Fact]
@@ -54,6 +56,15 @@ public class ProcedureTests
         IDictionary<string, object> outputs = data.ExecuteQueryProcedure("fund_list", new[] { "p_min" }, new object[] { 1.2m }, new[] { "p_count" }, new[] { "Funds", "Totals" }, out result);
         Assert.Equal(1, Convert.ToInt32(outputs["p_count"]));
         Assert.Equal("Growth", result.Tables["Funds"].Rows[0]["Name"]);
+        Assert.Equal(3, Convert.ToInt32(data.ExecuteQueryProcedure("fund_total", null, null, new[] { "p_count" }, new string[0], out result)["p_count"]));
         Assert.Equal(3, data.ExecuteQueryProcedure("fund_names", null, null).Tables[0].Rows.Count);
+    }
+
+    // SelectChild through two key columns: MariaDB, unlike SQLite, refuses a parameter given twice.
+    [Fact]
+    public void SelectChildThroughTwoKeyColumns()
+    {
+        DataSet children = Open().SelectChild("Fund", "Fund", new[] { "Id" }, new object[] { 2 }, new[] { "Id", "Name" }, new[] { "Id", "Name" });
+        Assert.Equal("Income", children.Tables[0].Rows[0]["Name"]);
     }
 }

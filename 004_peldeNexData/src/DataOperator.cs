@@ -174,7 +174,8 @@ namespace peldeNex.Data {
             }
             else {
                 _currentHandleString += " WHERE";
-                _currentHandleString += " ROWNUM BETWEEN " + (rowPerPage * pageIndex + 1)
+                // ROWNUM is numbered as rows come out, so the page is taken on its copy RN.
+                _currentHandleString += " RN BETWEEN " + (rowPerPage * pageIndex + 1)
                     + " AND " + (rowPerPage * (pageIndex + 1));
                 if (sortColumns != null && rowPerPage != 0)
                     _currentHandleString += " ORDER BY " + tableName + "." + sortColumns;
@@ -199,7 +200,7 @@ namespace peldeNex.Data {
             string conditionOperator, string combination, 
             int rowPerPage, int pageIndex, string sortColumns, DbCommand command) {
             if (rowPerPage != 0)
-                _currentHandleString = "SELECT ROWNUM," + tableName + ".* FROM(SELECT ";
+                _currentHandleString = "SELECT * FROM(SELECT ROWNUM RN," + tableName + ".* FROM(SELECT ";
             else
                 _currentHandleString = "SELECT ";
 
@@ -234,7 +235,7 @@ namespace peldeNex.Data {
                 }
             }
             if (rowPerPage != 0)
-                _currentHandleString += " ORDER BY " + sortColumns + ") " + tableName;
+                _currentHandleString += " ORDER BY " + sortColumns + ") " + tableName + ") " + tableName;
         }
 
         /// <summary>
@@ -738,8 +739,9 @@ namespace peldeNex.Data {
                 for (int index = 0; index < childForeignKeyColumns.Length; index++) {
                     string childForeignKeyColumn = childForeignKeyColumns[index];
                     commandString += childForeignKeyColumn + " IN ( ";
+                    // 各子查询使用同样的参数，只在第一次加入命令
                     MakeSelectString(parentTableName, new string[] { parentKeyColumns[index] },
-                        parentConditionColumns, parentConditionValues, "=", "AND", 0, 0, null, null, false, command);
+                        parentConditionColumns, parentConditionValues, "=", "AND", 0, 0, null, null, false, index == 0 ? command : connection.CreateCommand());
                     commandString += _currentHandleString;
                     commandString += " )";
                     if (index != childForeignKeyColumns.Length - 1)
@@ -1150,6 +1152,9 @@ namespace peldeNex.Data {
             }
             catch (Exception ex) {
                 Transaction.Rollback();
+                // 事务已结束，关闭其连接
+                connection.Close();
+                connection.Dispose();
                 throw ex;
             }
         }
@@ -1173,6 +1178,9 @@ namespace peldeNex.Data {
             }
             catch (Exception ex) {
                 Transaction.Rollback();
+                // 事务已结束，关闭其连接
+                connection.Close();
+                connection.Dispose();
                 throw ex;
             }
         }
@@ -1199,6 +1207,9 @@ namespace peldeNex.Data {
             }
             catch (Exception ex) {
                 Transaction.Rollback();
+                // 事务已结束，关闭其连接
+                connection.Close();
+                connection.Dispose();
                 throw ex;
             }
         }
@@ -1614,13 +1625,13 @@ namespace peldeNex.Data {
                         sqlParameter.Value = parameterValues[index];
                         command.Parameters.Add(sqlParameter);
                     }
-                    for (int index = 0; index < outputParameters.Length; index++) {
-                        sqlParameter = _provider.GetDbProviderFactory().CreateParameter();
-                        sqlParameter.ParameterName = outputParameters[index];
-                        sqlParameter.Direction = ParameterDirection.Output;
-                        sqlParameter.Size = 12;
-                        command.Parameters.Add(sqlParameter);
-                    }
+                }
+                for (int index = 0; index < outputParameters.Length; index++) {
+                    DbParameter sqlParameter = _provider.GetDbProviderFactory().CreateParameter();
+                    sqlParameter.ParameterName = outputParameters[index];
+                    sqlParameter.Direction = ParameterDirection.Output;
+                    sqlParameter.Size = 12;
+                    command.Parameters.Add(sqlParameter);
                 }
                 command.ExecuteNonQuery();
                 foreach (DbParameter p in command.Parameters)
@@ -1661,13 +1672,13 @@ namespace peldeNex.Data {
                         sqlParameter.Value = parameterValues[index];
                         command.Parameters.Add(sqlParameter);
                     }
-                    for (int index = 0; index < outputParameters.Length; index++) {
-                        sqlParameter = _provider.GetDbProviderFactory().CreateParameter();
-                        sqlParameter.ParameterName = outputParameters[index];
-                        sqlParameter.Direction = ParameterDirection.Output;
-                        sqlParameter.Size = 12;
-                        command.Parameters.Add(sqlParameter);
-                    }
+                }
+                for (int index = 0; index < outputParameters.Length; index++) {
+                    DbParameter sqlParameter = _provider.GetDbProviderFactory().CreateParameter();
+                    sqlParameter.ParameterName = outputParameters[index];
+                    sqlParameter.Direction = ParameterDirection.Output;
+                    sqlParameter.Size = 12;
+                    command.Parameters.Add(sqlParameter);
                 }
                 DbDataAdapter dataAdapter = _provider.GetDbProviderFactory().CreateDataAdapter();
                 dataAdapter.SelectCommand = command;

@@ -29,11 +29,10 @@ namespace peldeNex.Data
 
 		internal void Initialize()
 		{
-			// Throws NullReferenceException, not ConfigurationErrorsException, when no connection
-			// string with this name exists in configuration.
+			// A name missing from configuration leaves both values null for the check below.
 			ConnectionStringSettings cs = ConfigurationManager.ConnectionStrings[_connectionStringName];
-			_connectionString = cs.ConnectionString;
-			_providerName = cs.ProviderName;
+			_connectionString = cs == null ? null : cs.ConnectionString;
+			_providerName = cs == null ? null : cs.ProviderName;
 			if (string.IsNullOrEmpty(_providerName) || string.IsNullOrEmpty(_connectionString))
 				throw new ConfigurationErrorsException("Providername or connectionstring is null or empty!");
 		}
