@@ -124,8 +124,8 @@ namespace LanteFen.Fund
             this.label2 = new System.Windows.Forms.Label();
             this.MainTool = new System.Windows.Forms.ToolStrip();
             this.btnUserAttention = new System.Windows.Forms.ToolStripButton();
-            this.mnuPrevious = new System.Windows.Forms.ToolStripButton();
-            this.btnRelogin = new System.Windows.Forms.ToolStripButton();
+            this.btnBack = new System.Windows.Forms.ToolStripButton();
+            this.btnForward = new System.Windows.Forms.ToolStripButton();
             this.btnRefresh = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator8 = new System.Windows.Forms.ToolStripSeparator();
             this.btnSearch = new System.Windows.Forms.ToolStripButton();
@@ -861,8 +861,8 @@ namespace LanteFen.Fund
             this.MainTool.Dock = System.Windows.Forms.DockStyle.Fill;
             this.MainTool.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.btnUserAttention,
-            this.mnuPrevious,
-            this.btnRelogin,
+            this.btnBack,
+            this.btnForward,
             this.btnRefresh,
             this.toolStripSeparator8,
             this.btnSearch,
@@ -896,25 +896,25 @@ namespace LanteFen.Fund
             this.btnUserAttention.Text = "我的首页";
             this.btnUserAttention.Click += new System.EventHandler(this.btnUserAttention_Click);
             // 
-            // mnuPrevious
+            // btnBack
             // 
-            this.mnuPrevious.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.mnuPrevious.Image = ((System.Drawing.Image)(resources.GetObject("mnuPrevious.Image")));
-            this.mnuPrevious.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.mnuPrevious.Name = "mnuPrevious";
-            this.mnuPrevious.Size = new System.Drawing.Size(23, 32);
-            this.mnuPrevious.Text = "后退";
-            this.mnuPrevious.Click += new System.EventHandler(this.mnuPrevious_Click);
+            this.btnBack.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.btnBack.Image = ((System.Drawing.Image)(resources.GetObject("btnBack.Image")));
+            this.btnBack.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.btnBack.Name = "btnBack";
+            this.btnBack.Size = new System.Drawing.Size(23, 32);
+            this.btnBack.Text = "后退";
+            this.btnBack.Click += new System.EventHandler(this.btnBack_Click);
             // 
-            // btnRelogin
+            // btnForward
             // 
-            this.btnRelogin.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.btnRelogin.Image = ((System.Drawing.Image)(resources.GetObject("btnRelogin.Image")));
-            this.btnRelogin.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.btnRelogin.Name = "btnRelogin";
-            this.btnRelogin.Size = new System.Drawing.Size(23, 32);
-            this.btnRelogin.Text = "前进";
-            this.btnRelogin.Click += new System.EventHandler(this.btnRelogin_Click);
+            this.btnForward.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.btnForward.Image = ((System.Drawing.Image)(resources.GetObject("btnForward.Image")));
+            this.btnForward.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.btnForward.Name = "btnForward";
+            this.btnForward.Size = new System.Drawing.Size(23, 32);
+            this.btnForward.Text = "前进";
+            this.btnForward.Click += new System.EventHandler(this.btnForward_Click);
             // 
             // btnRefresh
             // 
@@ -1158,7 +1158,7 @@ namespace LanteFen.Fund
         public ToolStripProgressBar lblStatusProgress;
         private ToolStrip MainTool;
         private ToolStripButton btnUserAttention;
-        private ToolStripButton btnRelogin;
+        private ToolStripButton btnForward;
         private ToolStripSeparator toolStripSeparator8;
         private ToolStripButton tbRecommend;
         private ToolStripButton btnBuyProduct;
@@ -1175,7 +1175,7 @@ namespace LanteFen.Fund
         private ToolStripMenuItem 财富管理ToolStripMenuItem;
         private ToolStripMenuItem tsmManager;
         private ToolStripMenuItem tsmUserAsk;
-        private ToolStripButton mnuPrevious;
+        private ToolStripButton btnBack;
         private ToolStripButton tsbFundNetVal;
         private ToolStripButton tsbPaiHang;
         private ToolStripButton tsbBestFund;
@@ -1237,7 +1237,6 @@ namespace LanteFen.Fund
             // group.
             ApplicationContext.MainForm = this;
             lblDateTime.Text = DateTime.Now.ToString();
-            string userGroupName = ApplicationContext.UserGroupName;
             CheckClientInfo();
         }
 
@@ -1709,7 +1708,7 @@ namespace LanteFen.Fund
         {
         }
 
-        private void mnuPrevious_Click(object sender, EventArgs e)
+        private void btnBack_Click(object sender, EventArgs e)
         {
             CustomTabpage page = (CustomTabpage)MainTab.SelectedTab;
             if (!page.webBrowser.Url.Equals("about:blank"))
@@ -1718,10 +1717,7 @@ namespace LanteFen.Fund
             }
         }
 
-        /// <summary>
-        /// Despite its name, this button is labelled 前进 and moves the browser forward.
-        /// </summary>
-        private void btnRelogin_Click(object sender, EventArgs e)
+        private void btnForward_Click(object sender, EventArgs e)
         {
             CustomTabpage page = (CustomTabpage)MainTab.SelectedTab;
             if (!page.webBrowser.Url.Equals("about:blank"))
