@@ -88,7 +88,7 @@ public class ControlsTests
             Ui.Pump(300);
             Assert.True(box.Focused, "focus");
             Assert.Equal("mn", box.Text);
-            Ui.Call(Ui.Field<FlatButton>(box, "btnClear"), "OnClick", EventArgs.Empty);
+            Ui.Call(Ui.Field<FlatButton>(box, "btnClose"), "OnClick", EventArgs.Empty);
             Assert.False(keyboard.Visible);
             Ui.Call(box, "KeyBox_Click", box, EventArgs.Empty);
             Assert.True(keyboard.Visible);

@@ -16,7 +16,7 @@ namespace peldeNex.Controls
         private TableLayoutPanel tableLayoutPanel2;
         private FlatButton btnLetter;
         private FlatButton btnEnter;
-        private FlatButton btnClear;
+        private FlatButton btnClose;
         private FlatButton flatButton38;
         private FlatButton flatButton37;
         private FlatButton flatButton36;
@@ -62,7 +62,7 @@ namespace peldeNex.Controls
         private void InitializeKeyBoard() {
             tableLayoutPanel2 = new TableLayoutPanel();
             btnEnter = new FlatButton();
-            btnClear = new FlatButton();
+            btnClose = new FlatButton();
             flatButton38 = new FlatButton();
             flatButton37 = new FlatButton();
             flatButton36 = new FlatButton();
@@ -122,21 +122,21 @@ namespace peldeNex.Controls
             btnEnter.TextAlign = ContentAlignment.MiddleCenter;
             btnEnter.Click += new EventHandler(btnLetter_Click);
             // 
-            // btnClear
+            // btnClose
             // 
-            btnClear.BorderColor = Color.Empty;
-            btnClear.Dock = DockStyle.Fill;
-            btnClear.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
-            btnClear.IsPopup = true;
-            btnClear.Location = new System.Drawing.Point(547, 171);
-            btnClear.Name = "btnClear";
-            btnClear.Size = new System.Drawing.Size(62, 52);
-            btnClear.TabIndex = 38;
-            btnClear.Text = "关闭";
-            btnClear.TextAlign = ContentAlignment.MiddleCenter;
+            btnClose.BorderColor = Color.Empty;
+            btnClose.Dock = DockStyle.Fill;
+            btnClose.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
+            btnClose.IsPopup = true;
+            btnClose.Location = new System.Drawing.Point(547, 171);
+            btnClose.Name = "btnClose";
+            btnClose.Size = new System.Drawing.Size(62, 52);
+            btnClose.TabIndex = 38;
+            btnClose.Text = "关闭";
+            btnClose.TextAlign = ContentAlignment.MiddleCenter;
             // This button has no Tag, so it must not share btnLetter_Click, which calls
             // Tag.ToString() on every sender.
-            btnClear.Click += new EventHandler(btnClear_Click);
+            btnClose.Click += new EventHandler(btnClose_Click);
             // 
             // flatButton38
             // 
@@ -734,7 +734,7 @@ namespace peldeNex.Controls
             // its cell. Row 0 holds 1 to 0, row 1 Q to P, row 2 A to L plus backspace, and row 3
             // the input method key, Z to M, close and confirm.
             tableLayoutPanel2.Controls.Add(btnEnter, 9, 3);
-            tableLayoutPanel2.Controls.Add(btnClear, 8, 3);
+            tableLayoutPanel2.Controls.Add(btnClose, 8, 3);
             tableLayoutPanel2.Controls.Add(flatButton38, 7, 3);
             tableLayoutPanel2.Controls.Add(flatButton37, 6, 3);
             tableLayoutPanel2.Controls.Add(flatButton36, 5, 3);
@@ -821,22 +821,22 @@ namespace peldeNex.Controls
             // this.Location is relative to Parent, and the panel is added to that same Parent
             // below, so both values share one coordinate space. Parent is used here without a
             // check, so the box must be inside a container before it is focused or clicked.
-            int Left = this.Location.X;
+            int left = this.Location.X;
             // Top is the box's bottom edge. Example: a box at Y=120 with Height 24 opens the panel
             // at Top=144.
-            int Top = this.Location.Y + this.Height;
+            int top = this.Location.Y + this.Height;
             // The keyboard opens directly below the box, in the parent's client coordinates. If
             // the 682-wide panel would run past the parent's right edge, it moves left so its
             // right edge meets the parent's. Example: a box at X=100 in a 700-wide parent leaves
             // 700-100=600 < 682, so Left = 700-682 = 18. A parent narrower than 682 gives a
             // negative Left. If it would run past the bottom edge, it opens above the box instead.
             if (this.Parent.Width - this.Location.X < tableLayoutPanel2.Width) {
-                Left = this.Parent.Width - tableLayoutPanel2.Width;
+                left = this.Parent.Width - tableLayoutPanel2.Width;
             }
-            if (this.Parent.Height - Top < tableLayoutPanel2.Height) {
-                Top = this.Location.Y - tableLayoutPanel2.Height;
+            if (this.Parent.Height - top < tableLayoutPanel2.Height) {
+                top = this.Location.Y - tableLayoutPanel2.Height;
             }
-            tableLayoutPanel2.Location = new Point(Left, Top);
+            tableLayoutPanel2.Location = new Point(left, top);
             // The panel is hosted by the parent rather than by the text box so it can extend
             // beyond the box's own bounds. The Add runs on every show, so the panel always ends up
             // under the box's current Parent.
@@ -905,7 +905,7 @@ namespace peldeNex.Controls
         /// <summary>
         /// This handler is separate because the close key carries no Tag. It only hides the panel.
         /// </summary>
-        private void btnClear_Click(object sender, EventArgs e) {
+        private void btnClose_Click(object sender, EventArgs e) {
             // The close key hides the keyboard without sending any keystroke and without changing
             // the text. Clicking the box again brings the keyboard back through KeyBox_Click.
             tableLayoutPanel2.Visible = false;

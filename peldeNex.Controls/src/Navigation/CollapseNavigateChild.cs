@@ -197,10 +197,8 @@ namespace peldeNex.Controls.Navigation
             // Height starts at 38 and each item adds its own height plus 6, so two 30-pixel items
             // give 38 + 36 + 36 = 110.
             int height = 38;
-            CollapseNavigateItem item;
-            foreach (object obj in this._itemCollections)
+            foreach (CollapseNavigateItem item in this._itemCollections)
             {
-                item = (CollapseNavigateItem)obj;
                 height += item.Height + 6;
                 this.PnlMain.Controls.Add(item);
             }
