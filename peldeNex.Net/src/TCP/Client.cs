@@ -114,7 +114,7 @@ namespace peldeNex.Net.TCP
                 if (_socket == null) return;
 
                 byte[] sendBytes = Utility.EncryptMessage(Command.SendMsg + Spliter.MessageBody + message + Spliter.Sender + sender + Spliter.Receiver + receiver + Spliter.End);
-                if (sendBytes.Length > 1024) return;
+                if (sendBytes.Length > Consts.MAX_LENGTH) return;
                 //通过clientSocket发送消息 
                 _socket.Send(sendBytes);
             }
@@ -175,7 +175,7 @@ namespace peldeNex.Net.TCP
                 if (_socket == null) return;
 
                 byte[] sendBytes = Utility.EncryptMessage(Command.Extension + Spliter.MessageBody + message + Spliter.Sender + sender + Spliter.Receiver + receiver + Spliter.End);
-                if (sendBytes.Length > 1024) return;
+                if (sendBytes.Length > Consts.MAX_LENGTH) return;
                 //通过clientSocket发送消息 
                 _socket.Send(sendBytes);
             }
@@ -196,7 +196,7 @@ namespace peldeNex.Net.TCP
                 if (_socket == null) return;
 
                 byte[] sendBytes = Utility.EncryptMessage(message + Spliter.End);
-                if (sendBytes.Length > 1024) return;
+                if (sendBytes.Length > Consts.MAX_LENGTH) return;
                 //通过clientSocket发送消息 
                 _socket.Send(sendBytes);
             }

@@ -14,8 +14,8 @@ namespace peldeNex.Net.UDP
         #region 定义变量
         string _ipAddress;
         int _port = 7138;
-        string _sIPAddress;
-        int _sPort;
+        string _serverIPAddress;
+        int _serverPort;
         Socket _socket;
         Thread _thread;
         #endregion
@@ -77,13 +77,13 @@ namespace peldeNex.Net.UDP
             {
                 IPAddress.Parse(ipAddress);
 
-                _sIPAddress = ipAddress;
-                _sPort = port;
+                _serverIPAddress = ipAddress;
+                _serverPort = port;
             }
             catch (Exception)
             {
-                _sIPAddress = Array.Find(Dns.GetHostEntry(ipAddress).AddressList, a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
-                _sPort = port;
+                _serverIPAddress = Array.Find(Dns.GetHostEntry(ipAddress).AddressList, a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
+                _serverPort = port;
             }
         }
         #endregion
@@ -172,28 +172,28 @@ namespace peldeNex.Net.UDP
 
                     switch (messageEntity.Command)
                     {
-                        case "SendMsg":
+                        case Command.SendMsg:
                             #region
                             if (OnMessageReceived != null)
                                 OnMessageReceived(new ReceivedEventArgs(messageEntity.Sender, messageEntity.MessageBody));
                             break;
                             #endregion
 
-                        case "Login":
+                        case Command.Login:
                             #region
                             if (OnMemberChanged != null)
                                 OnMemberChanged(new MemberChangedEventArgs(true, messageEntity.Sender));
                             break;
                             #endregion
 
-                        case "Exit":
+                        case Command.Exit:
                             #region
                             if (OnMemberChanged != null)
                                 OnMemberChanged(new MemberChangedEventArgs(false, messageEntity.Sender));
                             break;
                             #endregion
 
-                        case "Extension":
+                        case Command.Extension:
                             #region
                             if (OnExtensionResolve != null)
                                 OnExtensionResolve(new ExtensionResolveEventArgs(messageEntity.MessageBody));
@@ -217,10 +217,10 @@ namespace peldeNex.Net.UDP
         /// <param name="member">登录者账号</param>
         public void Login(string member)
         {
-            if (_sIPAddress == null) return;
+            if (_serverIPAddress == null) return;
 
             byte[] buffer = Utility.EncryptMessage(Command.Login + Spliter.MessageBody + Spliter.Sender + member + Spliter.Receiver);
-            _socket.SendTo(buffer, new IPEndPoint(IPAddress.Parse(_sIPAddress), _sPort));
+            _socket.SendTo(buffer, new IPEndPoint(IPAddress.Parse(_serverIPAddress), _serverPort));
         }
         #endregion
 
@@ -231,10 +231,10 @@ namespace peldeNex.Net.UDP
         /// <param name="member">退出成员账号</param>
         public void Exit(string member)
         {
-            if (_sIPAddress == null) return;
+            if (_serverIPAddress == null) return;
 
             byte[] buffer = Utility.EncryptMessage(Command.Exit + Spliter.MessageBody + Spliter.Sender + member + Spliter.Receiver);
-            _socket.SendTo(buffer, new IPEndPoint(IPAddress.Parse(_sIPAddress), _sPort));
+            _socket.SendTo(buffer, new IPEndPoint(IPAddress.Parse(_serverIPAddress), _serverPort));
         }
         #endregion
 
@@ -247,10 +247,10 @@ namespace peldeNex.Net.UDP
         /// <param name="receiver">接收者账号</param>
         public void SendMessage(string message, string sender, string receiver)
         {
-            if (_sIPAddress == null) return;
+            if (_serverIPAddress == null) return;
 
             byte[] buffer = Utility.EncryptMessage(Command.SendMsg + Spliter.MessageBody + message + Spliter.Sender + sender + Spliter.Receiver + receiver);
-            _socket.SendTo(buffer, new IPEndPoint(IPAddress.Parse(_sIPAddress), _sPort));
+            _socket.SendTo(buffer, new IPEndPoint(IPAddress.Parse(_serverIPAddress), _serverPort));
         }
         #endregion
 
@@ -263,10 +263,10 @@ namespace peldeNex.Net.UDP
         /// <param name="receiver">接收者账号</param>
         public void SendExtensionMessage(string message, string sender, string receiver)
         {
-            if (_sIPAddress == null) return;
+            if (_serverIPAddress == null) return;
 
             byte[] buffer = Utility.EncryptMessage(Command.Extension + Spliter.MessageBody + message + Spliter.Sender + sender + Spliter.Receiver + receiver);
-            _socket.SendTo(buffer, new IPEndPoint(IPAddress.Parse(_sIPAddress), _sPort));
+            _socket.SendTo(buffer, new IPEndPoint(IPAddress.Parse(_serverIPAddress), _serverPort));
         }
         #endregion
         #endregion

@@ -137,7 +137,7 @@ namespace peldeNex.Net.UDP
 
                     switch (messageEntity.Command)
                     {
-                        case "Login":
+                        case Command.Login:
                             #region
                             if (!_clientList.Keys.Contains(messageEntity.Sender)) { _clientList.Add(messageEntity.Sender, fromEP); }
                             else { _clientList[messageEntity.Sender] = fromEP; }
@@ -149,7 +149,7 @@ namespace peldeNex.Net.UDP
                             break;
                             #endregion
 
-                        case "SendMsg":
+                        case Command.SendMsg:
                             #region
                             if (string.IsNullOrEmpty(messageEntity.Receiver))
                             {
@@ -162,7 +162,7 @@ namespace peldeNex.Net.UDP
                             break;
                             #endregion
 
-                        case "Extension":
+                        case Command.Extension:
                             #region
                             if (string.IsNullOrEmpty(messageEntity.Receiver))
                             {
@@ -175,7 +175,7 @@ namespace peldeNex.Net.UDP
                             break;
                             #endregion
 
-                        case "Exit":
+                        case Command.Exit:
                             #region
                             if (_clientList.Keys.Contains(messageEntity.Sender)) _clientList.Remove(messageEntity.Sender);
 
