@@ -97,8 +97,7 @@ namespace peldeNex.OfficeUtility
             // The connection is closed only on the normal path; an exception from the schema query
             // leaves it open.
             dbConnection.Open();
-            DataTable workSheets = new DataTable();
-            workSheets = dbConnection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+            DataTable workSheets = dbConnection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
 
             if (workSheets == null)
             {
