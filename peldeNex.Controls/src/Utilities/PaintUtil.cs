@@ -25,43 +25,35 @@ namespace peldeNex.Controls.Utilities
         {
 
             #region 测试
-            // Every parameter is copied to a local first. _fontFamily falls back to this face only
-            // when fontFamily is null; the fixed _originPoint is always replaced by originPoint
-            // below.
+            // _fontFamily falls back to this face only when fontFamily is null.
             string _fontFamily = "宋体";
-            float _fontSize = fontSize;
-            PointF _originPoint = new PointF(19F, 60F);
-            Color _color1 = color1;
             Brush _brush = null;
             #endregion
 
             if (fontFamily != null) _fontFamily = fontFamily;
 
-            _originPoint = originPoint;
-            
-
             // The font is sized in the Font default unit, so fontSize 9 gives 9-point text
             // whatever the Graphics page unit is.
-            Font _font = new Font(_fontFamily, _fontSize);
+            Font _font = new Font(_fontFamily, fontSize);
             SizeF _size = g.MeasureString(str, _font);
             // The text box is centred on the origin point. For a 40x14 measured box around
             // (19,60), the text is drawn at (-1,53).
-            float _x = _originPoint.X - _size.Width / 2;
-            float _y = _originPoint.Y - _size.Height / 2;
+            float _x = originPoint.X - _size.Width / 2;
+            float _y = originPoint.Y - _size.Height / 2;
 
             // The vertical blend runs over the text box, top to bottom.
             if (useShade)
-                _brush = new LinearGradientBrush(new RectangleF(_x, _y, _size.Width, _size.Height), _color1, color2, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+                _brush = new LinearGradientBrush(new RectangleF(_x, _y, _size.Width, _size.Height), color1, color2, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
             else
                 _brush = new SolidBrush(color1);
             if (rotate)
             {
-                // RotateAt turns the drawing around _originPoint rather than the canvas origin. A
+                // RotateAt turns the drawing around originPoint rather than the canvas origin. A
                 // positive angle is clockwise in screen coordinates. The rotation comes before any
                 // transform the caller had already set on g, which is put back afterwards.
                 Matrix _oldMatrix = g.Transform;
                 Matrix _myMatrix = g.Transform;
-                _myMatrix.RotateAt(angle, _originPoint, MatrixOrder.Prepend);
+                _myMatrix.RotateAt(angle, originPoint, MatrixOrder.Prepend);
                 g.Transform = _myMatrix;
                 g.DrawString(str, _font, _brush, _x, _y);
                 g.Transform = _oldMatrix;//还原状态
