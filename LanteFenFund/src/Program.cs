@@ -170,10 +170,7 @@ namespace LanteFen.Fund
 
         public static bool IsRunning = false;
     }
-}
 
-namespace LanteFen.Fund
-{
     static class Program
     {
         [STAThread]
